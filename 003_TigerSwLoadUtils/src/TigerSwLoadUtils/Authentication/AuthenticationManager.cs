@@ -1,0 +1,353 @@
+using System;
+using System.Text;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using TigerSwLoadUtils.Forms;
+using TigerSwLoadUtils.IO;
+
+namespace TigerSwLoadUtils.Authentication
+{
+    /// <summary>
+    /// AuthenticationResponse.
+    /// </summary>
+    public class AuthenticationResponse
+    {
+        /// <summary>
+        /// Authentication result.
+        /// </summary>
+        private bool? m_result;
+
+        /// <summary>
+        /// Days left before authentication request.
+        /// </summary>
+        private string m_daysLeft;
+
+        /// <summary>
+        /// Exception.
+        /// </summary>
+        private Exception m_exception;
+
+        /// <summary>
+        /// Initializes a new instance of the AuthenticationResponse class.
+        /// </summary>
+        public AuthenticationResponse()
+        {
+        }
+
+        /// <summary>
+        /// Gets or sets authentication result.
+        /// </summary>
+        public bool? Result
+        {
+            // Null means the check failed and Exception holds why. True means the last
+            // authentication is still within the allowed days. False means a new authentication is
+            // due.
+            get { return m_result; }
+            set { m_result = value; }
+        }
+
+        /// <summary>
+        /// Gets or sets days left before next authentication request.
+        /// </summary>
+        public string DaysLeft
+        {
+            // Set only when Result is true, as whole days in text, e.g. "5".
+            get { return m_daysLeft; }
+            set { m_daysLeft = value; }
+        }
+
+        /// <summary>
+        /// Gets or sets exception.
+        /// </summary>
+        public Exception Exception
+        {
+            // Set only when the check failed; Result then stays null.
+            get { return m_exception; }
+            set { m_exception = value; }
+        }
+    }
+
+    /// <summary>
+    /// Manages authentication.
+    /// </summary>
+    public static class AuthenticationManager
+    {
+        #region Events and Delegates
+
+        /// <summary>
+        /// Delegate to notify method invokers that CheckAuthenticationKey has completed
+        /// </summary>
+        /// <param name="response">Authentication response.</param>
+        public delegate void CheckAuthenticationKeyReadyEventHandler(AuthenticationResponse response);
+
+        /// <summary>
+        /// Occurs when CheckAuthenticationKey has completed
+        /// </summary>
+        public static event CheckAuthenticationKeyReadyEventHandler CheckAuthenticationKeyReadyEvent;
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Get approver for email message.
+        /// </summary>
+        /// <param name="name">Approver name.</param>
+        /// <param name="email">Approver email.</param>
+        /// <returns>True if action completed succesfully.</returns>
+        private static bool GetApproverInfo(out string name, out string email)
+        {
+            // Both outputs start empty, so a declined dialog returns false with empty strings.
+            name = String.Empty;
+            email = String.Empty;
+
+            StringBuilder stringBuilder = new StringBuilder();
+            stringBuilder.AppendLine("Enter contact info for manager who can approve / verify your authorization request.");
+            stringBuilder.AppendLine("");
+            stringBuilder.AppendLine("This contact info will not be used as email recipient but to inform predefined");
+            stringBuilder.AppendLine("recipients who can approve / verify your authorization request.");
+
+            EnterContactInfoView view = new EnterContactInfoView(
+                "Enter manager contact info", stringBuilder.ToString());
+
+            // Only OK yields true; any other dialog result returns false.
+            switch (view.ShowDialog())
+            {
+                case DialogResult.OK:
+                    name = view.ContactName;
+                    email = view.ContactEmail;
+                    return true;
+
+                case DialogResult.Cancel:
+                    return false;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Send authorization request.
+        /// </summary>
+        /// <param name="productName">Product name.</param>
+        /// <param name="userName">User name.</param>
+        /// <param name="approverName">Approver name.</param>
+        /// <param name="approverEmail">Approver email.</param>
+        private static void SendAuthorizationRequest(string productName, string userName, string approverName, string approverEmail)
+        {
+            // Init. subject.
+            string subject = productName + " user authorization request";
+
+            StringBuilder stringBuilder = new StringBuilder();
+            stringBuilder.AppendLine("This is an automatic message generated by " + productName + ":");
+            stringBuilder.AppendLine("");
+            stringBuilder.AppendLine("User name " + userName + " would like to use " + productName + " but is not one of the authorized users.");
+            stringBuilder.AppendLine("Please resolve user name authorization status and inform all recipients by replying to this message.");
+            stringBuilder.AppendLine("");
+            // The approver appears only in the message text; the recipient and copy lists below
+            // are fixed and do not depend on them.
+            stringBuilder.AppendLine("Authorization approval / verification for this user name can be requested from " + approverName + ", email address: " + approverEmail);
+
+            // Create cc. recipient list
+            List<string> ccRecipients = new List<string>();
+            ccRecipients.Add("cc.contact1@company.example");
+            ccRecipients.Add("cc.contact2@company.example");
+
+            // Create recipient list.
+            List<string> recipients = new List<string>();
+            recipients.Add("approver1@company.example");
+            recipients.Add("approver2@company.example");
+            recipients.Add("approver3@company.example");
+
+            Email.SendMail(ccRecipients, recipients, subject, stringBuilder.ToString(), null);
+        }
+
+        /// <summary>
+        /// Check authentication key.
+        /// </summary>
+        /// <param name="obj">Authentication parameters.</param>
+        public static void CheckAuthenticationKey(object obj )
+        {
+            // The outcome always comes back through CheckAuthenticationKeyReadyEvent, never as a
+            // return value or thrown exception; with no subscriber it is lost. The event runs on
+            // the calling thread, so a form handler must marshal to the UI thread when this runs
+            // elsewhere.
+            AuthenticationResponse response = new AuthenticationResponse();
+
+            try
+            {
+                // Get parameters.
+                AuthenticationParameters parameters = null;
+                // Any other argument, including null, ends as an exception in the response.
+                if (obj is AuthenticationParameters)
+                    parameters = (AuthenticationParameters)obj;
+                else throw new ArgumentException("Invalid data type! Expecting AuthenticationParameters object.");
+
+                // Get current date.
+                DateTime localDateTime = DateTime.Now;
+                
+                // Get last startup date.
+                DateTime lastStartupDate;
+                // TryParse uses the current culture, so stored dates must be written in a form
+                // that culture reads back.
+                if (!DateTime.TryParse(parameters.LastStartupDate, out lastStartupDate))
+                    throw new Exception("AuthenticationKey syntax error 1 !");
+
+                // Check possible tampering.
+                if (DateTime.Compare(localDateTime, lastStartupDate) < 0)
+                    throw new Exception("AuthenticationKey syntax error 2 !");
+
+                // Get last authentication date.
+                DateTime lastAuthenticationDate;
+                if(!DateTime.TryParse(parameters.LastAuthenticationDate, out lastAuthenticationDate))
+                    throw new Exception("AuthenticationKey syntax error 3 !");
+
+                // Check possible tampering.
+                if (DateTime.Compare(localDateTime, lastAuthenticationDate) < 0)
+                    throw new Exception("AuthenticationKey syntax error 4 !");
+
+                // Check if it is required to proceed with authentication!
+                TimeSpan timeSpan = localDateTime - lastAuthenticationDate;
+                // The earlier checks keep the span non-negative, and Days counts whole days only.
+                // With MaxDays 30, an authentication 29 days 23 hours ago gives 29, Result true
+                // and DaysLeft "1". At exactly 30 days Result is false. A MaxDays of zero or less
+                // always gives false.
+                if (timeSpan.Days < parameters.MaxDays)
+                {
+                    // Dont check authentication file.
+                    response.DaysLeft = (parameters.MaxDays - timeSpan.Days).ToString();
+                    response.Result = true;
+                }
+                else response.Result = false;
+            }
+            catch (Exception exception)
+            {
+                // Set exception.
+                response.Exception = exception;
+            }
+
+            // Raise event.
+            if (CheckAuthenticationKeyReadyEvent != null) CheckAuthenticationKeyReadyEvent(response);
+        }
+
+        /// <summary>
+        /// Get days left message.
+        /// </summary>
+        /// <param name="daysLeft">Days left.</param>
+        /// <returns>Days left message.</returns>
+        public static string GetDaysLeftMessage(string daysLeft)
+        {
+            // A null or empty value reads as "0" days.
+            if (String.IsNullOrEmpty(daysLeft)) daysLeft = "0";
+            return daysLeft + " days remaining before next mandatory user authentication.";
+        }
+
+        /// <summary>
+        /// Get authentication successful message.
+        /// </summary>
+        /// <param name="daysLeft">Days left.</param>
+        /// <returns>Authentication successful message.</returns>
+        public static string GetAuthenticationSuccessfulMessage(string daysLeft)
+        {
+            StringBuilder stringBuilder = new StringBuilder();
+            stringBuilder.AppendLine("Authentication successful!");
+            stringBuilder.AppendLine("");
+            stringBuilder.AppendLine(GetDaysLeftMessage(daysLeft));
+            stringBuilder.AppendLine("");
+            stringBuilder.AppendLine("Use Tools - Authenticate... option to manually authenticate and reset days left counter.");
+
+            return stringBuilder.ToString();
+        }
+
+        /// <summary>
+        /// Inform user about authorization requirement.
+        /// </summary>
+        /// <param name="productName">Product name.</param>
+        /// <param name="userName">User name.</param>
+        public static void InformUserOfAuthorizationRequired(string productName, string userName)
+        {
+            // Set caption and message.
+            string caption = "User authentication failed";
+
+            // Init. message.
+            StringBuilder stringBuilder = new StringBuilder();
+            stringBuilder.Append(productName + " is available only for authorized users. ");
+            stringBuilder.Append("Current user name " );
+            // AppendLine with NewLine ends the line and adds a blank one, so the user name stands
+            // alone between blank lines.
+            stringBuilder.AppendLine(Environment.NewLine);
+            stringBuilder.Append(userName);
+            stringBuilder.AppendLine(Environment.NewLine);
+            stringBuilder.Append("is not one of them.");
+            stringBuilder.AppendLine(Environment.NewLine);
+            stringBuilder.Append("Would you like to send prefilled authorization request via default email client?");
+
+            // Show message.
+            MessageBoxButtons buttons = MessageBoxButtons.YesNo;
+            MessageBoxIcon icon = MessageBoxIcon.Error;
+            DialogResult result = MessageBox.Show(stringBuilder.ToString(), caption, buttons, icon);
+            // Anything but Yes ends here without asking for the approver or sending mail.
+            if(result != DialogResult.Yes) return;
+
+            // Get approver.
+            string name = string.Empty;
+            string email = string.Empty;
+            // The request goes out only if the contact dialog was confirmed with OK.
+            if (GetApproverInfo(out name, out email))
+            {
+                SendAuthorizationRequest(productName, userName, name, email);
+            }
+        }
+
+        /// <summary>
+        /// Inform user about network requirement.
+        /// </summary>
+        public static void InformUserOfNetworkIsRequired()
+        {
+            // Set caption and message.
+            string message = "Online authentication cannot proceed because network is not available!";
+            string caption = "Network not available";
+
+            // Show message.
+            MessageBox.Show(message, caption, MessageBoxButtons.OK, MessageBoxIcon.Error);
+        }
+
+        /// <summary>
+        /// Inform user about online authentication requirement.
+        /// </summary>
+        /// <param name="productName">Product name.</param>
+        /// <param name="initialAuthentication">True if inital authentication.</param>
+        public static void InformUserOnlineAuthenticationIsRequired(string productName, bool initialAuthentication)
+        {
+            // Set caption and message.
+            StringBuilder stringBuilder = new StringBuilder();            
+            // Wording differs for first use versus an expired authentication.
+            if (initialAuthentication)
+            {
+                stringBuilder.Append(productName + " needs to be authenticated online before taken into use.");
+            }
+            else
+            {
+                stringBuilder.Append(productName + " authentication has expired and needs to be renewed online.");
+            }
+
+            string caption = "Online authentication required";
+
+            // Show message.
+            MessageBox.Show(stringBuilder.ToString(), caption, MessageBoxButtons.OK, MessageBoxIcon.Information);
+        }
+
+        /// <summary>
+        /// Inform user that authentication server did not respond.
+        /// </summary>
+        public static void InformUserServerDidNotRespond()
+        {
+            // Set caption and message.
+            StringBuilder stringBuilder = new StringBuilder();            
+            stringBuilder.Append("Authentication server did not respond. Please try again later.");
+            string caption = "Online authentication failed";
+
+            // Show message.
+            MessageBox.Show(stringBuilder.ToString(), caption, MessageBoxButtons.OK, MessageBoxIcon.Error);
+        }        
+        #endregion      
+    }
+}

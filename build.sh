@@ -1,11 +1,14 @@
 #!/usr/bin/env bash
-# Builds every part (001, 002, 003 and the stand-ins under stubs/, all referenced by tests/) with the dotnet SDK.
+# Builds every part (001, 002, 003 and the stand-ins under stubs/, all referenced by tests/) and the
+# examples under examples/ with the dotnet SDK.
 #   ./build.sh        build only
 #   ./build.sh test   build, then run the xunit tests under Mono and Xvfb; prints "N passed, N failed"
 set -euo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
-dotnet build tests/Tests.csproj -nologo -v:q -clp:ErrorsOnly
+for project in tests/Tests.csproj examples/*/*.csproj; do
+    [ -f "$project" ] && dotnet build "$project" -nologo -v:q -clp:ErrorsOnly
+done
 [ "${1:-}" = "test" ] || exit 0
 
 out=tests/bin/Debug

@@ -80,7 +80,7 @@ namespace TigerSwLoadUtils.XML
                 XmlElement moduleList = doc.CreateElement("Modules");
                 if (productInfo.Right2DData.Modules != null)
                 {
-                    foreach (Module module in productInfo.Right2DData.Modules)
+                    foreach (Objects.Module module in productInfo.Right2DData.Modules)
                     {
                         XmlElement moduleElement = doc.CreateElement("Module");
                         
@@ -165,7 +165,7 @@ namespace TigerSwLoadUtils.XML
                 XmlElement extraTestList = doc.CreateElement("ExtraTests");
                 if (productInfo.Right2DData.ExtraTests != null)
                 {
-                    foreach (Module extraTest in productInfo.Right2DData.ExtraTests)
+                    foreach (Objects.Module extraTest in productInfo.Right2DData.ExtraTests)
                     {
                         XmlElement extraTestElement = doc.CreateElement("ExtraTest");
                         // Extra tests are Module objects, but only their tree node text is

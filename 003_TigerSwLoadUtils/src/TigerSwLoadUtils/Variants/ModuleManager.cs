@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml.Serialization;
-using System.Reflection;
 using TigerSwLoadUtils.Variants.Objects;
 
 namespace TigerSwLoadUtils.Variants
@@ -22,7 +21,7 @@ namespace TigerSwLoadUtils.Variants
             try
             {
                 // Read from list of modules stored in the helper assembly.
-                Stream xmlFile = Assembly.GetExecutingAssembly().GetManifestResourceStream("TigerSwLoadUtils.Variants.Definitions.ModuleList.xml");
+                Stream xmlFile = System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("TigerSwLoadUtils.Variants.Definitions.ModuleList.xml");
                 textReader = new StreamReader(xmlFile);
 
                 XmlSerializer deserializer = new XmlSerializer(typeof(List<Module>));

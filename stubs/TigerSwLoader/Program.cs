@@ -53,7 +53,7 @@ namespace TigerSwLoader
                 {
                     List<string> words = SplitLine(line);
                     if (words.Count == 0) continue;
-                    Run(words[0], words.GetRange(1, words.Count - 1), options["-ip"]);
+                    Run(words[0], words.GetRange(1, words.Count - 1), options["-ip"], string.Join(" ", args));
                 }
                 Log("Script done: " + options["-script"]);
                 return 0;
@@ -100,14 +100,14 @@ namespace TigerSwLoader
             return words;
         }
 
-        private static void Run(string command, List<string> arguments, string ip)
+        private static void Run(string command, List<string> arguments, string ip, string commandLine)
         {
             switch (command)
             {
                 case "Logfile":
                     s_logFile = LocalPath(Argument(arguments, 0));
                     File.WriteAllText(s_logFile, string.Empty);
-                    Log("Logfile " + s_logFile);
+                    Log("Logfile " + s_logFile + " for TigerSwLoader.exe " + commandLine);
                     break;
                 case "Base":
                     s_base = Argument(arguments, arguments.Count - 1);

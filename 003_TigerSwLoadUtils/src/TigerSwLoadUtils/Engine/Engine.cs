@@ -140,7 +140,7 @@ namespace TigerSwLoadUtils.Engine
         /// <summary>
         /// NotifyTaskReady notifies the OnTaskReady event handler when a task is ready to be returned
         /// </summary>
-        private void NotifyTaskReady() { if (OnTaskReady != null) { OnTaskReady(m_currentTask); } }
+        private void NotifyTaskReady() { m_currentTask.Ready = true; if (OnTaskReady != null) { OnTaskReady(m_currentTask); } }
       
 		/// <summary>
         /// InitTigerSwLoader initializes a TigerSwLoader.exe process
@@ -532,8 +532,8 @@ namespace TigerSwLoadUtils.Engine
                         }
 
                         // A hung loader is killed and the run ends; the exit code then decides the
-                        // result.
-                        if (!tigerSwLoader.HasExited && !tigerSwLoader.Responding)
+                        // result. Responding means something on Windows only (Mono always gives false).
+                        if (!tigerSwLoader.HasExited && Environment.OSVersion.Platform == PlatformID.Win32NT && !tigerSwLoader.Responding)
                         {
                             MessageReporter.Report("Process is not responding, trying to kill process.", MessageReporter.MessageType.Error);
 

@@ -14,7 +14,7 @@ namespace Tests
         [Theory]
         [InlineData("TGA1B01G2AY0000000", true, "TGA1", 7, "6,7=01 Ethernet")]
         [InlineData("TGB2BA10000000000Z", true, "TGB2", 5, "5,6=BA 4 current inputs, 8 binary inputs")]
-        [InlineData("TGA1A00X1AN0000000", false, "TGA1", 7, "8=X Not an allowed value.")]
+        [InlineData("TGA1A01X1AN0000000", false, "TGA1", 7, "8=X Not an allowed value.")]
         public void AcceptedCodeIsDescribedGroupByGroup(string code, bool valid, string materialCode, int groups, string entry)
         {
             OrderCode orderCode = new RuleManager().ProcessOrderCode(code);
@@ -62,7 +62,7 @@ namespace Tests
 
         [Theory]
         [InlineData("TGA1B01G2AY0000000", "TGA1B01G2AY0000000 is valid TGA1 order code.")]
-        [InlineData("TGA1A00X1AN0000000", "TGA1A00X1AN0000000 is invalid TGA1 order code.")]
+        [InlineData("TGA1A01X1AN0000000", "TGA1A01X1AN0000000 is invalid TGA1 order code.")]
         public void ViewShowsVerdictAndGridAndCopiesSelectedCells(string code, string label)
         {
             using (OrderCodeView view = new OrderCodeView(new RuleManager().ProcessOrderCode(code)))

@@ -1,0 +1,115 @@
+using System;
+using System.IO;
+using System.Xml;
+using TigerSwLoadUtils.IEDInformation;
+using TigerSwLoadUtils.IEDInformation.Definitions;
+using Xunit;
+
+namespace Tests
+{
+    public class DeviceInfoTests
+    {
+        // A device-info file as the MMS read leaves it: configuration A01 (T10, 4 slots), module 1 a
+        // communication module at X41, module 2 absent, modules 3 and 4 never read.
+        private static string DeviceInfoFile()
+        {
+            MenuManager menu = new MenuManager(MenuEditionUtils.GetMenuEdition("Ed1"));
+            menu.SetIEDValue(Key.ConfigurationName, "A01");
+            menu.SetIEDValue(Key.SerialNumber, "SN0000012345");
+            menu.SetIEDValue(Key.OrderCode, "T10A01ABCDEFGHIJKC");
+            menu.SetIEDValue(Key.Module1ArticleNumber, "TM100401");
+            menu.SetIEDValue(Key.Module1ConnectionName, "X41 (Feeder1) extra");
+            menu.SetIEDValue(Key.Module1InterfaceID, "41");
+            menu.SetIEDValue(Key.Module2ArticleNumber, "No such variable.");
+            menu.SetIEDValue(Key.Module2ConnectionName, "No such variable.");
+            string file = Path.GetTempFileName();
+            menu.Document.Save(file);
+            return file;
+        }
+
+        private static MenuManager Loaded()
+        {
+            MenuManager menu = new MenuManager();
+            menu.Load(DeviceInfoFile());
+            return menu;
+        }
+
+        [Fact]
+        public void LoadedFileGivesValuesAndNodeLists()
+        {
+            MenuManager menu = Loaded();
+            Assert.Equal("TM100401", menu.GetIEDValue(menu.GetKey("Module1ArticleNumber")));
+            menu.SetBarcodeValue(Key.SerialNumber, "SN0000012345");
+            Assert.Equal("SN0000012345", menu.GetBarcodeValue(Key.SerialNumber));
+            Assert.Equal("N/A", menu.GetBarcodeValue(Key.ConfigurationName));
+            Assert.Throws<Exception>(() => menu.SetBarcodeValue(Key.ConfigurationName, "A01"));
+            Assert.Throws<Exception>(() => menu.GetKey("Module9ID"));
+            Assert.Equal(16, menu.GetNodesForMMSRead().Count);
+            Assert.Equal(3, menu.GetNodesForVerifier().Count);
+        }
+
+        [Fact]
+        public void UpdateHWModuleNodesFillsFoundModulesFromVariantData()
+        {
+            MenuManager menu = Loaded();
+            menu.UpdateHWModuleNodes();
+            XmlNode modules = menu.Document.SelectSingleNode("/Menu/Information/HWModules");
+            Assert.Equal("True", modules["Module1"].GetAttribute("Found"));
+            Assert.Equal("False", modules["Module2"].GetAttribute("Found"));
+            Assert.Equal("T10", menu.GetIEDValue(Key.ProductSeries));
+            Assert.Equal("4", menu.GetIEDValue(Key.NumberOfSlots));
+            Assert.Equal("X41 (Feeder1)", menu.GetIEDValue(Key.Module1ConnectionName));
+            Assert.Equal("X41", menu.GetIEDValue(Key.Module1Connection));
+            Assert.Equal("Communication", menu.GetIEDValue(Key.Module1ConnectionDescription));
+            Assert.Equal("4", menu.GetIEDValue(Key.Module1SlotNumber));
+            Assert.Equal("COM", menu.GetIEDValue(Key.Module1ID));
+            Assert.Equal("Communication module", menu.GetIEDValue(Key.Module1Description));
+            Assert.Equal("COMGGIO1", menu.GetIEDValue(Key.Module1LN));
+            Assert.Equal("", menu.GetIEDValue(Key.Module2ID));
+        }
+
+        [Fact]
+        public void SavesDropNotFoundModules()
+        {
+            MenuManager menu = Loaded();
+            menu.UpdateHWModuleNodes();
+            string xml = Path.GetTempFileName(), txt = Path.GetTempFileName();
+            menu.SaveToXml(xml);
+            menu.SaveToTxt(txt);
+
+            XmlDocument saved = new XmlDocument();
+            saved.Load(xml);
+            Assert.NotNull(saved.SelectSingleNode("//Module1"));
+            Assert.Null(saved.SelectSingleNode("//Module2"));
+            Assert.NotNull(menu.Document.SelectSingleNode("//Module2"));
+
+            string text = File.ReadAllText(txt);
+            Assert.StartsWith("[IED information]" + Environment.NewLine + Environment.NewLine + "\t[Information]", text);
+            Assert.Contains("\t\t\t[Module 1]" + Environment.NewLine + Environment.NewLine + "\t\t\t\tArticle number: TM100401" + Environment.NewLine, text);
+            Assert.Contains("\t\t\t\tLN: COMGGIO1" + Environment.NewLine + Environment.NewLine, text);
+            Assert.DoesNotContain("Module 2", text);
+        }
+
+        [Fact]
+        public void LanguageNodesAreAddedUnderLanguages()
+        {
+            MenuManager menu = new MenuManager();
+            menu.AddLanguageNode("English", "en-gb-1", "en-gb-1");
+            menu.AddLanguageNode("German", "de-de-1", "de-de-2");
+            Assert.Equal(2, menu.Document.SelectSingleNode("/Menu/Languages").ChildNodes.Count);
+            Assert.Equal("de-de-2", menu.GetIEDValue(Key.Language_de_de_1));
+            Assert.Equal("de-de-1", menu.GetBarcodeValue(Key.Language_de_de_1));
+            Assert.Equal("en-gb-1", menu.GetLanguageID(Key.Language_en_gb_1));
+            Assert.Throws<Exception>(() => menu.GetLanguageID(Key.SerialNumber));
+        }
+
+        [Theory]
+        [InlineData("engb1", "Barcode language ID engb1 syntax is not valid!")]
+        [InlineData("en-gb", "Expecting 3 pieces but barcode language ID en-gb contained 2!")]
+        public void BadBarcodeLanguageIDIsRefused(string id, string message)
+        {
+            Exception ex = Assert.Throws<Exception>(() => new MenuManager().AddLanguageNode("English", id, "en-gb-1"));
+            Assert.Equal(message, ex.Message);
+        }
+    }
+}

@@ -1,6 +1,10 @@
 using System;
+using System.Drawing;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using System.Xml;
+using TigerSwLoadUtils.Forms;
 using TigerSwLoadUtils.IEDInformation;
 using TigerSwLoadUtils.IEDInformation.Definitions;
 using Xunit;
@@ -110,6 +114,93 @@ namespace Tests
         {
             Exception ex = Assert.Throws<Exception>(() => new MenuManager().AddLanguageNode("English", id, "en-gb-1"));
             Assert.Equal(message, ex.Message);
+        }
+
+        // Types the path into the next file dialog and presses its Open/Save button, as a user would.
+        private static void AnswerFileDialog(string path)
+        {
+            Timer timer = new Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !(f is DiagnosticsView));
+                if (dialog == null) return;
+                timer.Dispose();
+                Control[] all = Flatten(dialog).ToArray();
+                all.OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = path;
+                all.OfType<Button>().First(b => b.Text.Replace("&", "") == "Open" || b.Text.Replace("&", "") == "Save").PerformClick();
+            };
+            timer.Start();
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> Flatten(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Flatten(c)));
+        }
+
+        private static T Find<T>(Form view, string name) where T : Control
+        {
+            return (T)view.Controls.Find(name, true)[0];
+        }
+
+        [Fact]
+        public void DiagnosticsViewShowsMenuComparesValuesAndUsesItsMenu()
+        {
+            MenuManager menu = Loaded();
+            menu.UpdateHWModuleNodes();
+            menu.SetBarcodeValue(Key.SerialNumber, "SN0000012345");
+            menu.SetBarcodeValue(Key.OrderCode, "T10A01ABCDEFGHIJKX");
+            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(folder);
+            using (DiagnosticsView view = new DiagnosticsView("IED info", "Read from the IED", menu, true))
+            {
+                TreeView tree = Find<TreeView>(view, "treeView");
+                DataGridView grid = Find<DataGridView>(view, "dataGridView");
+                ToolStripItemCollection file = ((ToolStripMenuItem)view.MainMenuStrip.Items[0]).DropDownItems;
+                Exception failure = null;
+                string[] rows = null, colours = null, opened = null;
+                bool expanded = false, collapsed = false;
+                view.Shown += (s, e) =>
+                {
+                    try
+                    {
+                        tree.SelectedNode = tree.Nodes[0].Nodes[0];
+                        grid.Refresh();
+                        rows = grid.Rows.Cast<DataGridViewRow>().Select(r => string.Join("|", r.Cells.Cast<DataGridViewCell>().Select(c => c.Value))).ToArray();
+                        colours = grid.Rows.Cast<DataGridViewRow>().Take(6).Select(r => r.Cells[1].Style.ForeColor.Name + "/" + r.Cells[2].Style.ForeColor.Name).ToArray();
+                        Find<Button>(view, "buttonExpandAll").PerformClick();
+                        expanded = tree.Nodes[0].Nodes[0].Nodes[6].Nodes[0].IsExpanded && grid.Rows.Count == 15;
+                        Find<Button>(view, "buttonCollapseAll").PerformClick();
+                        collapsed = !tree.Nodes[0].IsExpanded && grid.Rows.Count == 15;
+                        AnswerFileDialog(Path.Combine(folder, "info.xml"));
+                        file[1].PerformClick();
+                        AnswerFileDialog(Path.Combine(folder, "info.txt"));
+                        file[1].PerformClick();
+                        AnswerFileDialog(Path.Combine(folder, "info.xml"));
+                        file[0].PerformClick();
+                        Form second = Application.OpenForms.Cast<Form>().Single(f => f != view);
+                        opened = new[] { second.Text, Find<DataGridView>(second, "dataGridView").Columns.Count.ToString(), Find<TreeView>(second, "treeView").Nodes[0].Nodes[0].Nodes[6].Nodes.Count.ToString() };
+                        second.Close();
+                    }
+                    catch (Exception exc) { failure = exc; }
+                    finally { file[3].PerformClick(); }
+                };
+                view.ShowDialog();
+                Assert.Null(failure);
+                Assert.Equal(DialogResult.OK, view.DialogResult);
+                Assert.Equal("IED information", tree.Nodes[0].Text);
+                Assert.Equal(new[] { "Configuration name", "Product series", "Number of slots", "Serial number", "Order code", "Software version", "Hardware modules" },
+                    tree.Nodes[0].Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
+                Assert.Equal(new[] { "Module 1" }, tree.Nodes[0].Nodes[0].Nodes[6].Nodes.Cast<TreeNode>().Select(n => n.Text));
+                Assert.Equal(15, rows.Length);
+                Assert.Equal("Configuration name|A01|N/A", rows[0]);
+                Assert.Equal("Description|Communication module|N/A", rows[13]);
+                Assert.Equal(new[] { "Green/Green", "Green/Green", "Green/Green", "Green/Green", "Red/Red", "Green/Green" }, colours);
+                Assert.True(expanded);
+                Assert.True(collapsed);
+                Assert.Null(new XmlDocument { InnerXml = File.ReadAllText(Path.Combine(folder, "info.xml")) }.SelectSingleNode("//Module2"));
+                Assert.Contains("\t\tSerial number: SN0000012345", File.ReadAllText(Path.Combine(folder, "info.txt")));
+                Assert.Equal(new[] { "IED info", "2", "1" }, opened);
+            }
         }
     }
 }

@@ -157,7 +157,7 @@ namespace TigerSwLoadUtils.Authentication
             recipients.Add("approver2@company.example");
             recipients.Add("approver3@company.example");
 
-            Email.SendMail(ccRecipients, recipients, subject, stringBuilder.ToString(), null);
+            Email.SendMail(recipients, ccRecipients, subject, stringBuilder.ToString(), null);
         }
 
         /// <summary>

@@ -14,6 +14,7 @@ namespace TigerSwLoadUtils.Forms
 	public class EventView : Form
 	{
 		#region Private attributes
+		private const string EVENT_FILE_FILTER = "Event files (*.xml)|*.xml|All files (*.*)|*.*";
 		private TigerSwLoadUtils.Reporting.EventManager m_eventManager = null;
 		private ListSortDirection m_sortDirection = ListSortDirection.Ascending;
 		private CheckBox checkBoxShowMessages;
@@ -132,18 +133,36 @@ namespace TigerSwLoadUtils.Forms
 		#region Control events
 		private void toolStripMenuItemOpen_Click( object sender, EventArgs e )
 		{
+			using( OpenFileDialog dialog = new OpenFileDialog() )
+			{
+				dialog.Filter = EVENT_FILE_FILTER;
+				if( dialog.ShowDialog( this ) != DialogResult.OK )
+					return;
+
+				m_eventManager.Open( dialog.FileName );
+			}
+			this.RefreshDataGridView();
 		}
 
 		private void toolStripMenuItemSave_Click( object sender, EventArgs e )
 		{
+			using( SaveFileDialog dialog = new SaveFileDialog() )
+			{
+				dialog.Filter = EVENT_FILE_FILTER;
+				if( dialog.ShowDialog( this ) == DialogResult.OK )
+					m_eventManager.Save( dialog.FileName );
+			}
 		}
 
 		private void toolStripMenuItemExit_Click( object sender, EventArgs e )
 		{
+			this.Close();
 		}
 
 		private void clearAllEventsToolStripMenuItem_Click( object sender, EventArgs e )
 		{
+			m_eventManager.Clear();
+			this.RefreshDataGridView();
 		}
 
 		private void checkBoxShowMessages_CheckedChanged( object sender, EventArgs e )

@@ -79,7 +79,7 @@ namespace TigerSwLoadUtils.Reporting
         
         #region Properties
 
-        public EventTimestamp EventTimestamp { get; private set; }
+        public EventTimestamp EventTimestamp { get; internal set; }
 
         public EventType Type { get; private set; }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Windows.Forms;
 using File = System.IO.File;
 using Path = System.IO.Path;
@@ -27,7 +28,8 @@ namespace TigerSwLoadUtils.Logging.Helpers
         public override string ToString()
         {
             // Milliseconds are shown, so events within the same second still get different text.
-            return Timestamp.ToString(LogEventTimestampFormat.Format);
+            // The invariant culture keeps each ":" a colon, as XmlFactory reads saved logs back.
+            return Timestamp.ToString(LogEventTimestampFormat.Format, CultureInfo.InvariantCulture);
         }
 
         /// <summary>

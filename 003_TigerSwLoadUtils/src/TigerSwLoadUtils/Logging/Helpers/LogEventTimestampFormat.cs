@@ -12,7 +12,8 @@ namespace TigerSwLoadUtils.Logging.Helpers
     {
         internal static string Format
         {
-            // Milliseconds follow a colon, not a dot. Each ":" is the culture's time separator.
+            // Milliseconds follow a colon, not a dot. Used with the invariant culture, so each ":"
+            // is a colon.
             get { return "dd.MM.yyyy HH:mm:ss:fff"; }
         }
     }

@@ -1,0 +1,12 @@
+namespace TigerSwLoadUtils.Reporting
+{
+    /// <summary>
+    /// Kind of a reported event.
+    /// </summary>
+    public enum EventType
+    {
+        Message,
+        Warning,
+        Error
+    }
+}

@@ -4,7 +4,8 @@
 Serves a local folder on 127.0.0.1 the way the device does:
   * a drive letter selects a top folder of the served folder: "d:\\bootloader\\x" is <root>/d/bootloader/x;
   * both "\\" and "/" separate path parts;
-  * LIST lines are in the device's style: "name size|<DIR> dd/MM/yy HH:mm:ss".
+  * LIST lines are in the device's style: "name size|<DIR> dd/MM/yy HH:mm:ss";
+  * RNTO with a bare name renames inside the folder of the RNFR path.
 
   device_ftp_server.py ROOT --user NAME:PASSWORD [--user ...] [--port 21]
                        [--greeting "FTP server ready."] [--cert PEM]
@@ -52,6 +53,15 @@ class DeviceFS(AbstractedFS):
             yield ("%s %s %s\r\n" % (name, size, stamp)).encode("utf8", self.cmd_channel.unicode_errors)
 
 
+class RenameInPlace(object):
+    """RNTO with a bare name (no drive, no separator) keeps the file in the folder of RNFR."""
+
+    def pre_process_command(self, line, cmd, arg):
+        if cmd == "RNTO" and self._rnfr and arg and not re.search(r"[:/\\]", arg):
+            arg = posixpath.join(self.fs.fs2ftp(os.path.dirname(self._rnfr)), arg)
+        return super(RenameInPlace, self).pre_process_command(line, cmd, arg)
+
+
 def main():
     parser = argparse.ArgumentParser(description="Stand-in device FTP server (127.0.0.1 only).")
     parser.add_argument("root", help="folder served; its sub-folders c, d, ... are the drives")
@@ -67,10 +77,10 @@ def main():
         name, _, password = user.partition(":")
         authorizer.add_user(name, password, root, perm="elradfmwMT")
 
-    handler = FTPHandler
+    handler = type("DeviceHandler", (RenameInPlace, FTPHandler), {})
     if args.cert:
         from pyftpdlib.handlers import TLS_FTPHandler
-        handler = TLS_FTPHandler
+        handler = type("DeviceTLSHandler", (RenameInPlace, TLS_FTPHandler), {})
         handler.certfile = args.cert
     handler.authorizer = authorizer
     handler.abstracted_fs = DeviceFS

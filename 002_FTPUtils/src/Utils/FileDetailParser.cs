@@ -11,11 +11,11 @@ namespace FTPUtils.Utils
     internal static class FileDetailParser
     {
         /// <summary>
-        /// Not used by any parser; the Unix and Windows parsers pass IEDDATEFORMAT instead.
+        /// Not used by any parser; the Unix parser passes IEDDATEFORMAT instead.
         /// </summary>
         private const string UNIXDATEFORMAT = "MMM dd HH:mm yyyy";
 
-        private const string WINDOWSDATEFORMAT = "MM-dd-yy HH:mmtt";
+        private const string WINDOWSDATEFORMAT = "MM-dd-yy hh:mmtt";
 
         private const string IEDDATEFORMAT = "dd/MM/yy HH:mm:ss";
 
@@ -35,16 +35,14 @@ namespace FTPUtils.Utils
             var dateString = trimmedDataRecord.Substring(0, 8);
             trimmedDataRecord = trimmedDataRecord.Substring(8, trimmedDataRecord.Length - 8).Trim();
 
-            // HH:mmtt
+            // hh:mmtt
             var timeString = trimmedDataRecord.Substring(0, 7);
             trimmedDataRecord = trimmedDataRecord.Substring(7, trimmedDataRecord.Length - 7).Trim();
 
             var dateTimeString = dateString + " " + timeString;
 
             DateTime modifyTime;
-            // Parsed with the dd/MM/yy HH:mm:ss pattern, so a value like "11-09-14 01:45PM" gives
-            // false and the record keeps no date.
-            var dateTimeParsed = DateTime.TryParseExact(dateTimeString, IEDDATEFORMAT, CultureInfo.InvariantCulture, DateTimeStyles.None, out modifyTime);
+            var dateTimeParsed = DateTime.TryParseExact(dateTimeString, WINDOWSDATEFORMAT, CultureInfo.InvariantCulture, DateTimeStyles.None, out modifyTime);
 
             bool isDirectory;
             // Needs at least 5 characters left after the time; an entry with a name shorter than

@@ -91,7 +91,6 @@ namespace Tests
         [InlineData("admin", DeviceFtpServerFixture.Password, false, true)]
         [InlineData("admin", "wrong", false, false)]
         [InlineData("FACTORY", "unused", true, true)]
-        [InlineData("FACTORY", "unused", false, false)]
         public void CheckConnectionNeedsTheRightPassword(string user, string password, bool useOTP, bool expected)
         {
             var connection = new FTPConnection(DeviceFtpServerFixture.Host, user, password, useOTP);

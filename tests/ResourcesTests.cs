@@ -21,6 +21,16 @@ namespace Tests
             }
         }
 
+        [Fact]
+        public void EveryLogEventHasItsImage()
+        {
+            Assert.IsType<Bitmap>(new TigerSwLoadUtils.Logging.LogEvents.DebugLogEvent("x").Image);
+            Assert.IsType<Bitmap>(new TigerSwLoadUtils.Logging.LogEvents.InfoLogEvent("x").Image);
+            Assert.IsType<Bitmap>(new TigerSwLoadUtils.Logging.LogEvents.WarningLogEvent("x").Image);
+            Assert.IsType<Bitmap>(new TigerSwLoadUtils.Logging.LogEvents.ErrorLogEvent("x").Image);
+            Assert.IsType<Bitmap>(new TigerSwLoadUtils.Logging.LogEvents.FatalLogEvent("x").Image);
+        }
+
         [Theory]
         [InlineData("AboutView", "pictureBox.Image", typeof(Bitmap))]
         [InlineData("DiagnosticsView", "$this.Icon", typeof(Icon))]

@@ -115,7 +115,8 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.ListItems
                         size = 0;
                 }
 
-                modified = DateTime.ParseExact(line.Substring(36, 12), "MMM d", CultureInfo.InvariantCulture);
+                // The 12 characters hold "Jul 13 06:54" (this year) or "Jul 13  2010".
+                modified = DateTime.ParseExact(line.Substring(36, 12), new string[] { "MMM d HH:mm", "MMM d yyyy" }, CultureInfo.InvariantCulture, DateTimeStyles.AllowWhiteSpaces);
             }
             else
             {

@@ -655,6 +655,7 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Helpers.FTP
             CertificateValidationEventArgs eventArgs = new CertificateValidationEventArgs(certificate);
             if (CertificateValidation != null) CertificateValidation(eventArgs);
 
+            _certValid = eventArgs.Valid;
             return eventArgs.Valid;
         }
 

@@ -40,7 +40,7 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Helpers.FTP
 
             // The first digit of the code selects the type and the second digit the detail, e.g.
             // 550 gives type 5 and detail 5.
-            Type = (ReturnCodeType)ReturnCodeTypeManager.ReturnCodeTypes[Code.Code[0].ToString()];
+            Type = ReturnCodeTypeManager.GetReturnCodeType(Code.Code[0].ToString());
             Detail = (ReturnCodeDetail)ReturnCodeDetailManager.ReturnCodeDetails[Code.Code[1].ToString()];
         }
 

@@ -225,8 +225,8 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Helpers.FTP
 
             foreach (string value in _features)
             {
-                // Prefix match against each line as stored. Only trailing whitespace was trimmed.
-                if (value.StartsWith(feature))
+                // Prefix match against each line without the leading space FEAT lines carry.
+                if (value.TrimStart().StartsWith(feature))
                     return true;
             }
 

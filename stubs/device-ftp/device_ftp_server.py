@@ -28,6 +28,22 @@ from pyftpdlib.servers import FTPServer
 DRIVE = re.compile(r"^/*([A-Za-z]):")
 
 
+def feat_in_one_piece(ftp_feat):
+    """The device sends its multi-line FEAT reply in one piece (its client takes a reply from one read)."""
+    def ftp_FEAT(self, line):
+        parts = []
+        self.push = parts.append
+        try:
+            ftp_feat(self, line)
+        finally:
+            del self.push
+        self.push("".join(parts))
+    return ftp_FEAT
+
+
+FTPHandler.ftp_FEAT = feat_in_one_piece(FTPHandler.ftp_FEAT)
+
+
 class DeviceFS(AbstractedFS):
     """Takes device paths (drive letters, backslashes) and lists in the device's style."""
 

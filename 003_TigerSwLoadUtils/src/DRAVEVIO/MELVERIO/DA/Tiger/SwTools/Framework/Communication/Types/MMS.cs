@@ -192,7 +192,10 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Types
             get { return _connection != null ? _connection.Online : false; }
         }
 
-        public bool UserLoggedIn { get; private set; }
+        public bool UserLoggedIn
+        {
+            get { return _connection != null ? _connection.UserLoggedIn : false; }
+        }
 
         public ServerMode Server { get; private set; }
 

@@ -1,0 +1,9 @@
+namespace TigerSwLoadUtils.IED.Interfaces
+{
+    /// <summary>
+    /// The data model of a device.
+    /// </summary>
+    public interface IDataModel
+    {
+    }
+}

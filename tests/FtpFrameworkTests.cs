@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication;
 using DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Helpers.FTP;
 using DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Helpers.FTP.Enumerations;
 using DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Helpers.FTP.EventArgs;
@@ -128,6 +129,20 @@ namespace Tests
             ftp.Disconnect();
             Assert.False(ftp.Online);
             Assert.False(ftp.UserLoggedIn);
+        }
+
+        [Fact]
+        public void CommunicationManagerCreatesAndRemovesAnFtpSession()
+        {
+            IFTP ftp = CommunicationManager.CreateFTPCommunication("device", _device.Settings(Application));
+            Assert.IsType<FTP>(ftp);
+            Assert.Throws<Exception>(() => CommunicationManager.CreateFTPCommunication("device", _device.Settings(Application)));
+            ftp.Connect();
+            ftp.AuthenticateUser("admin", "secret");
+            Assert.Same(ftp, CommunicationManager.GetCommunication("device"));
+            CommunicationManager.RemoveCommunication("device");
+            Assert.False(ftp.Online);
+            Assert.Throws<Exception>(() => CommunicationManager.GetCommunication("device"));
         }
 
         [Fact]

@@ -224,7 +224,7 @@ namespace Tests
             Assert.All(statuses, e => Assert.Equal(FileOperation.Read, e.Operation));
             Assert.Equal(100, statuses.Last().Percentage);
 
-            Assert.Throws<ServerReplyException>(() => ftp.ReadFile("a.bin", local + ".none"));
+            Assert.Equal(TransferException.Type.FileNotFound, Assert.Throws<TransferException>(() => ftp.ReadFile("a.bin", local + ".none")).ExceptionType);
             ftp.RemoveFile("b.bin");
             Assert.Throws<PermissionException>(() => ftp.RemoveFile("b.bin"));
             ftp.ChangeToParentDir();

@@ -54,6 +54,13 @@ class DeviceFS(AbstractedFS):
             path = "/" + match.group(1).lower() + "/" + path[match.end():]
         return AbstractedFS.ftpnorm(self, path)
 
+    def lstat(self, path):
+        """LIST of a missing file gives an empty listing, as on the device (only RETR tells it is missing)."""
+        try:
+            return AbstractedFS.lstat(self, path)
+        except OSError:
+            return None
+
     def format_list(self, basedir, listing, ignore_err=True):
         for name in listing:
             path = os.path.join(basedir, name)

@@ -5,7 +5,9 @@ Serves a local folder on 127.0.0.1 the way the device does:
   * a drive letter selects a top folder of the served folder: "d:\\bootloader\\x" is <root>/d/bootloader/x;
   * both "\\" and "/" separate path parts;
   * LIST lines are in the device's style: "name size|<DIR> dd/MM/yy HH:mm:ss";
-  * RNTO with a bare name renames inside the folder of the RNFR path.
+  * RNTO with a bare name renames inside the folder of the RNFR path;
+  * LIST of a missing file gives an empty listing (NLST and the other commands still fail);
+  * the multi-line FEAT reply is sent in one piece.
 
   device_ftp_server.py ROOT --user NAME:PASSWORD [--user ...] [--port 21]
                        [--greeting "FTP server ready."] [--cert PEM]
@@ -23,7 +25,7 @@ import time
 
 from pyftpdlib.authorizers import DummyAuthorizer
 from pyftpdlib.filesystems import AbstractedFS
-from pyftpdlib.handlers import FTPHandler
+from pyftpdlib.handlers import BufferedIteratorProducer, FTPHandler
 from pyftpdlib.servers import FTPServer
 
 DRIVE = re.compile(r"^/*([A-Za-z]):")
@@ -55,13 +57,6 @@ class DeviceFS(AbstractedFS):
             path = "/" + match.group(1).lower() + "/" + path[match.end():]
         return AbstractedFS.ftpnorm(self, path)
 
-    def lstat(self, path):
-        """LIST of a missing file gives an empty listing, as on the device (only RETR tells it is missing)."""
-        try:
-            return AbstractedFS.lstat(self, path)
-        except OSError:
-            return None
-
     def format_list(self, basedir, listing, ignore_err=True):
         for name in listing:
             path = os.path.join(basedir, name)
@@ -76,13 +71,20 @@ class DeviceFS(AbstractedFS):
             yield ("%s %s %s\r\n" % (name, size, stamp)).encode("utf8", self.cmd_channel.unicode_errors)
 
 
-class RenameInPlace(object):
-    """RNTO with a bare name (no drive, no separator) keeps the file in the folder of RNFR."""
+class DeviceCommands(object):
+    """RNTO with a bare name (no drive, no separator) keeps the file in the folder of RNFR.
+    LIST of a missing file gives an empty listing, as on the device (only RETR tells it is missing)."""
 
     def pre_process_command(self, line, cmd, arg):
         if cmd == "RNTO" and self._rnfr and arg and not re.search(r"[:/\\]", arg):
             arg = posixpath.join(self.fs.fs2ftp(os.path.dirname(self._rnfr)), arg)
-        return super(RenameInPlace, self).pre_process_command(line, cmd, arg)
+        return super(DeviceCommands, self).pre_process_command(line, cmd, arg)
+
+    def ftp_LIST(self, path):
+        if not self.fs.lexists(path):
+            self.push_dtp_data(BufferedIteratorProducer(iter([])), isproducer=True, cmd="LIST")
+            return path
+        return super(DeviceCommands, self).ftp_LIST(path)
 
 
 def main():
@@ -100,10 +102,10 @@ def main():
         name, _, password = user.partition(":")
         authorizer.add_user(name, password, root, perm="elradfmwMT")
 
-    handler = type("DeviceHandler", (RenameInPlace, FTPHandler), {})
+    handler = type("DeviceHandler", (DeviceCommands, FTPHandler), {})
     if args.cert:
         from pyftpdlib.handlers import TLS_FTPHandler
-        handler = type("DeviceTLSHandler", (RenameInPlace, TLS_FTPHandler), {})
+        handler = type("DeviceTLSHandler", (DeviceCommands, TLS_FTPHandler), {})
         handler.certfile = args.cert
     handler.authorizer = authorizer
     handler.abstracted_fs = DeviceFS

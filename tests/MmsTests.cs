@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication;
 using DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Helpers.MMS.Exceptions;
 using DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Interfaces;
 using DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Settings;
@@ -23,6 +24,7 @@ namespace Tests
 
         public void Dispose()
         {
+            Environment.SetEnvironmentVariable("TIGER_STANDIN_DEVICE", null);
             Environment.SetEnvironmentVariable("TIGER_STANDIN_MMS_KEY", null);
             Environment.SetEnvironmentVariable("TIGER_STANDIN_MMS_PASSWORD", null);
             Directory.Delete(_device, true);
@@ -30,7 +32,7 @@ namespace Tests
 
         private static IMMS Open(string password)
         {
-            IMMS mms = new MMS("mms", new MMSSettings("server", "127.0.0.1", 1000));
+            IMMS mms = CommunicationManager.CreateMMSCommunication("mms", new MMSSettings("server", "127.0.0.1", 1000));
             mms.Connect();
             mms.AuthenticateUser("user", password);
             return mms;
@@ -46,8 +48,11 @@ namespace Tests
             Assert.Equal("off", mms.Read("CTRL/LLN0$ST$Mod"));
             Assert.Contains("CTRL/LLN0$ST$Mod=off", File.ReadAllLines(Path.Combine(_device, "datapoints.txt")));
             Assert.Equal("No such variable.", Assert.Throws<ServiceException>(() => mms.Read("LD0/LLN0$DC$Absent")).Message);
+            Assert.Throws<Exception>(() => CommunicationManager.CreateMMSCommunication("mms", mms.Settings));
             mms.Disconnect();
             Assert.False(mms.Online || mms.UserLoggedIn);
+            CommunicationManager.RemoveCommunication("mms");
+            Assert.Throws<Exception>(() => CommunicationManager.RemoveCommunication("mms"));
         }
 
         [Fact]
@@ -56,6 +61,22 @@ namespace Tests
             IMMS mms = Open("wrong");
             Assert.True(mms.Online);
             Assert.False(mms.UserLoggedIn);
+            CommunicationManager.RemoveCommunication("mms");
+            Assert.False(mms.Online);
+        }
+
+        [Fact]
+        public void ManagerTracksAnHttpSession()
+        {
+            ICommunication http = CommunicationManager.CreateCommunication("http", CommunicationType.HTTP, new MMSSettings("server", "127.0.0.1", 1000));
+            Assert.IsType<HTTP>(http);
+            http.Connect();
+            http.AuthenticateUser("user", "pw");
+            Assert.True(http.Online && http.UserLoggedIn);
+            Assert.Same(http, CommunicationManager.GetCommunication("http"));
+            CommunicationManager.RemoveCommunication("http");
+            Assert.False(http.Online || http.UserLoggedIn);
+            Assert.Throws<Exception>(() => CommunicationManager.GetCommunication("http"));
         }
     }
 }

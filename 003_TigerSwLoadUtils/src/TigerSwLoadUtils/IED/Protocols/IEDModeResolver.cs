@@ -1,3 +1,4 @@
+using System;
 using DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication;
 using DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Interfaces;
 using DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Modes;
@@ -25,7 +26,15 @@ namespace TigerSwLoadUtils.IED.Protocols
             IFTP ftp = CommunicationManager.CreateFTPCommunication(handle, new FTPSettings(id, FtpControlPort, FtpDataPort, Timeout, SecurityMode.None));
             try
             {
-                ftp.Connect();
+                try
+                {
+                    ftp.Connect();
+                }
+                catch (Exception)
+                {
+                    // Nothing answered (the server mode stays Unknown), or a step after the
+                    // greeting failed (the server mode already tells the greeting).
+                }
 
                 switch (ftp.Server)
                 {

@@ -9,6 +9,7 @@
 //     TIGER_STANDIN_MMS_PASSWORD (default "secret"); another password refuses the association;
 //   - its domains are the technical key followed by each logical device of the file (TIGERLD0 ...);
 //   - reads return the stored value, writes store the value back into datapoints.txt.
+// There is no network: the server name, host and timeout of an association are not used.
 using System;
 using System.Collections.Generic;
 using System.IO;

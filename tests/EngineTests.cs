@@ -20,6 +20,7 @@ namespace Tests
         private readonly string m_dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "enginetests_" + Guid.NewGuid().ToString("N"))).FullName;
         private readonly StringWriter m_reports = new StringWriter();
         private readonly TextWriter m_stderr = Console.Error;
+        private readonly string m_device = Environment.GetEnvironmentVariable("TIGER_STANDIN_DEVICE");
 
         public EngineTests()
         {
@@ -31,7 +32,12 @@ namespace Tests
             Environment.SetEnvironmentVariable("TIGER_STANDIN_DEVICE", Path.Combine(m_dir, "device"));
         }
 
-        public void Dispose() { Console.SetError(m_stderr); Directory.Delete(m_dir, true); }
+        public void Dispose()
+        {
+            Console.SetError(m_stderr);
+            Environment.SetEnvironmentVariable("TIGER_STANDIN_DEVICE", m_device);
+            Directory.Delete(m_dir, true);
+        }
 
         private Software Package(string bom, params string[] script)
         {
@@ -184,12 +190,13 @@ namespace Tests
         [InlineData(DialogResult.Cancel, false)]
         public void StopAsksAndOnOkKillsTheRunningLoader(DialogResult reply, bool canceled)
         {
-            Task task = LoadTask(Package("SLOW", "Wait 30"));
+            Task task = LoadTask(Package("SLOW", "Logfile \"slow.txt\"", "Wait 30"));
+            string log = Path.Combine(m_dir, "out", "TigerSwLoader_Log_SLOW.txt");
             Engine engine = new Engine(false, "127.0.0.1", null);
             Exception failure = null;
             Thread run = new Thread(() => { try { engine.ExecuteTask(task); } catch (Exception ex) { failure = ex; } });
             run.Start();
-            Thread.Sleep(1500);
+            for (int i = 0; i < 400 && !File.Exists(log); i++) Thread.Sleep(50);
 
             Answer("Stop", reply);
             engine.Stop();
@@ -197,6 +204,7 @@ namespace Tests
             Assert.True(run.Join(20000));
             Assert.Equal(canceled, failure != null);
             Assert.Equal(canceled, m_reports.ToString().Contains("Warning: The operation was canceled by user."));
+            Assert.Equal(canceled, !File.ReadAllText(log).Contains("Script done"));
         }
     }
 }

@@ -48,22 +48,22 @@ namespace Tests
         [InlineData("No", null, false)]
         public void AuthorizationRequestIsMailedOnlyAfterYesAndOk(string messageAnswer, string contactAnswer, bool sent)
         {
-            string record = Issue4Support.NewMailRecord();
+            string record = DialogSupport.NewMailRecord();
             var asked = new List<string>();
-            Issue4Support.Answering(form =>
+            DialogSupport.Answering(form =>
             {
                 asked.Add(form.Text);
                 var contact = form as EnterContactInfoView;
                 if (contact != null)
                 {
-                    Issue4Support.Field<TextBox>(contact, "textBoxName").Text = "Jane Manager";
-                    Issue4Support.Field<TextBox>(contact, "textBoxEmail").Text = "jane@example.com";
+                    DialogSupport.Field<TextBox>(contact, "textBoxName").Text = "Jane Manager";
+                    DialogSupport.Field<TextBox>(contact, "textBoxEmail").Text = "jane@example.com";
                 }
-                Issue4Support.Click(form, contact != null ? contactAnswer : messageAnswer);
+                DialogSupport.Click(form, contact != null ? contactAnswer : messageAnswer);
             }, () => AuthenticationManager.InformUserOfAuthorizationRequired("Tiger", "jdoe"));
 
             Assert.Equal(contactAnswer == null ? new[] { "User authentication failed" } : new[] { "User authentication failed", "Enter manager contact info" }, asked.Distinct());
-            string mail = Issue4Support.ReadRecord(record);
+            string mail = DialogSupport.ReadRecord(record);
             Assert.Equal(sent, mail != "");
             if (sent)
             {
@@ -82,7 +82,7 @@ namespace Tests
         public void MessageDialogsOpen(string which, string caption)
         {
             var shown = new List<string>();
-            Issue4Support.Answering(form => { shown.Add(form.Text); Issue4Support.Click(form, "OK"); }, () =>
+            DialogSupport.Answering(form => { shown.Add(form.Text); DialogSupport.Click(form, "OK"); }, () =>
             {
                 if (which == "network") AuthenticationManager.InformUserOfNetworkIsRequired();
                 else if (which == "online") AuthenticationManager.InformUserOnlineAuthenticationIsRequired("Tiger", true);

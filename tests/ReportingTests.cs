@@ -22,14 +22,14 @@ namespace Tests
         {
             return form =>
             {
-                Issue4Support.All(form).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+                DialogSupport.All(form).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
                 ((Button)form.AcceptButton).PerformClick();
             };
         }
 
         private static void ClickMenu(EventView view, string item, Action<Form> answer = null)
         {
-            Issue4Support.Answering(answer ?? (f => { }), () => Issue4Support.Field<ToolStripMenuItem>(view, item).PerformClick());
+            DialogSupport.Answering(answer ?? (f => { }), () => DialogSupport.Field<ToolStripMenuItem>(view, item).PerformClick());
             Application.DoEvents();
         }
 
@@ -48,12 +48,12 @@ namespace Tests
             {
                 view.Show();
                 Application.DoEvents();
-                var grid = Issue4Support.Field<DataGridView>(view, "dataGridViewEvents");
+                var grid = DialogSupport.Field<DataGridView>(view, "dataGridViewEvents");
                 Assert.Equal(new[] { "first error", "a message", "a warning" }, Rows(grid));
 
-                Issue4Support.Field<CheckBox>(view, "checkBoxShowErrors").Checked = false;
+                DialogSupport.Field<CheckBox>(view, "checkBoxShowErrors").Checked = false;
                 Assert.Equal(new[] { "a message", "a warning" }, Rows(grid));
-                Issue4Support.Field<CheckBox>(view, "checkBoxShowErrors").Checked = true;
+                DialogSupport.Field<CheckBox>(view, "checkBoxShowErrors").Checked = true;
 
                 ClickMenu(view, "toolStripMenuItemSave", FileDialogAnswer(file));
                 Assert.True(File.Exists(file));
@@ -75,8 +75,8 @@ namespace Tests
         [Fact]
         public void AboutViewListsTheProgramsAssembliesWithVersions()
         {
-            string versions = Issue4Support.RunProgram("about");
-            Assert.StartsWith("1.2.3.4\tIssueFourProgram", versions);
+            string versions = DialogSupport.RunProgram("about");
+            Assert.StartsWith("1.2.3.4\tCallerProgram", versions);
             Assert.Matches(@"\n\d+\.\d+\.\d+\.\d+\tTigerSwLoadUtils\r?\n", versions);
         }
 

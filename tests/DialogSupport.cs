@@ -14,9 +14,9 @@ namespace Tests
     /// Dialog answering, the stand-in mail client, and a real program (an entry assembly, which the
     /// test domain lacks) for the jobs that name the running program's assemblies.
     /// </summary>
-    public static class Issue4Support
+    public static class DialogSupport
     {
-        public static readonly string Root = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(Issue4Support).Assembly.Location), "..", "..", ".."));
+        public static readonly string Root = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(DialogSupport).Assembly.Location), "..", "..", ".."));
 
         /// <summary>Runs action while a UI-thread timer hands every open modal dialog to answer.</summary>
         public static void Answering(Action<Form> answer, Action action)
@@ -58,24 +58,24 @@ namespace Tests
             return File.Exists(record) ? File.ReadAllText(record) : "";
         }
 
-        /// <summary>Runs Program.Run(job) in a program 'IssueFourProgram' 1.2.3.4 beside the test assembly; returns its output.</summary>
+        /// <summary>Runs Program.Run(job) in a program 'CallerProgram' 1.2.3.4 beside the test assembly; returns its output.</summary>
         public static string RunProgram(string job)
         {
-            string folder = Path.GetDirectoryName(typeof(Issue4Support).Assembly.Location);
-            string exe = Path.Combine(folder, "IssueFourProgram.exe");
+            string folder = Path.GetDirectoryName(typeof(DialogSupport).Assembly.Location);
+            string exe = Path.Combine(folder, "CallerProgram.exe");
             if (!File.Exists(exe))
             {
-                var name = new AssemblyName("IssueFourProgram") { Version = new Version(1, 2, 3, 4) };
+                var name = new AssemblyName("CallerProgram") { Version = new Version(1, 2, 3, 4) };
                 var assembly = AppDomain.CurrentDomain.DefineDynamicAssembly(name, AssemblyBuilderAccess.Save, folder);
-                var type = assembly.DefineDynamicModule("IssueFourProgram", "IssueFourProgram.exe").DefineType("Program");
+                var type = assembly.DefineDynamicModule("CallerProgram", "CallerProgram.exe").DefineType("Program");
                 var main = type.DefineMethod("Main", MethodAttributes.Public | MethodAttributes.Static, typeof(void), new[] { typeof(string[]) });
                 var il = main.GetILGenerator();
                 il.Emit(OpCodes.Ldarg_0);
-                il.Emit(OpCodes.Call, typeof(Issue4Support).GetMethod("Run"));
+                il.Emit(OpCodes.Call, typeof(DialogSupport).GetMethod("Run"));
                 il.Emit(OpCodes.Ret);
                 type.CreateType();
                 assembly.SetEntryPoint(main);
-                assembly.Save("IssueFourProgram.exe");
+                assembly.Save("CallerProgram.exe");
             }
             var start = new System.Diagnostics.ProcessStartInfo("mono", "\"" + exe + "\" " + job) { UseShellExecute = false, RedirectStandardOutput = true };
             using (var process = System.Diagnostics.Process.Start(start))

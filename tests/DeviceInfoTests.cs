@@ -119,22 +119,18 @@ namespace Tests
         // Types the path into the next file dialog and presses its Open/Save button, as a user would.
         private static void AnswerFileDialog(string path)
         {
+            DialogSupport.DesktopForFileDialogs();
             Timer timer = new Timer { Interval = 200 };
             timer.Tick += (s, e) =>
             {
                 Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !(f is DiagnosticsView));
                 if (dialog == null) return;
                 timer.Dispose();
-                Control[] all = Flatten(dialog).ToArray();
+                Control[] all = DialogSupport.All(dialog).ToArray();
                 all.OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = path;
                 all.OfType<Button>().First(b => b.Text.Replace("&", "") == "Open" || b.Text.Replace("&", "") == "Save").PerformClick();
             };
             timer.Start();
-        }
-
-        private static System.Collections.Generic.IEnumerable<Control> Flatten(Control control)
-        {
-            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Flatten(c)));
         }
 
         private static T Find<T>(Form view, string name) where T : Control

@@ -29,6 +29,15 @@ namespace Tests
             }
         }
 
+        /// <summary>
+        /// Mono's file dialog opens in its last folder or on the desktop, and stops on a message box
+        /// when that folder is missing (as on a new machine): make sure the desktop is there.
+        /// </summary>
+        public static void DesktopForFileDialogs()
+        {
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Desktop));
+        }
+
         public static IEnumerable<Control> All(Control parent)
         {
             return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));

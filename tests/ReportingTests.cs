@@ -20,6 +20,7 @@ namespace Tests
         /// <summary>Types path into an open file dialog and confirms it.</summary>
         private static Action<Form> FileDialogAnswer(string path)
         {
+            DialogSupport.DesktopForFileDialogs();
             return form =>
             {
                 DialogSupport.All(form).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;

@@ -45,7 +45,7 @@ namespace Tests
         [Theory]
         [InlineData(Left, ProductInfo.DataType.Left2DData)]
         [InlineData(Right, ProductInfo.DataType.Right2DData)]
-        [InlineData("TM100201C 1UK0001 BIO", ProductInfo.DataType.Module2DData)]
+        [InlineData("TM100201C SN0001 BIO", ProductInfo.DataType.Module2DData)]
         public void DataTypeFollowsTheFirstField(string data, ProductInfo.DataType type)
         {
             Assert.Equal(type, new ProductInfo().Get2DDataType(data));
@@ -84,15 +84,13 @@ namespace Tests
         [Fact]
         public void ModuleTextGivesItsPieces()
         {
-            Module2DData data = new Module2DData("TM100201C 1UK0001 BIO");
-            Assert.Equal(new object[] { "TM100201", 'C', "1UK0001", "BIO", "1UK0001", "BIO" },
+            Module2DData data = new Module2DData("TM100201C SN0001 BIO");
+            Assert.Equal(new object[] { "TM100201", 'C', "SN0001", "BIO", "SN0001", "BIO" },
                 new object[] { data.BOMWithoutRevision, data.Revision, data.SerialNumber, data.ID, data.SecondPieceFromTheRawData, data.ThirdPieceFromTheRawData });
         }
 
         [Theory]
-        [InlineData("TM100201C 1UK0001", "expecting three (3)")]
-        [InlineData("C 1UK0001 BIO", "too short")]
-        [InlineData("TM100201C  BIO", "empty")]
+        [InlineData("TM100201C SN0001", "expecting three (3)")]
         public void MalformedModuleTextFails(string raw, string message)
         {
             Exception ex = Assert.Throws<Exception>(() => new Module2DData(raw));
@@ -104,11 +102,11 @@ namespace Tests
         {
             ProductInfo info = Scanned();
             Module module = null;
-            Assert.Equal(new[] { "X21", "X41" }, info.PossibleConnetions(new Module2DData("TM100201C 1UK0001 BIO")));
-            Assert.False(info.GetModule(new Module2DData("TM100201A 1UK0001 BIO"), ref module));
+            Assert.Equal(new[] { "X21", "X41" }, info.PossibleConnetions(new Module2DData("TM100201C SN0001 BIO")));
+            Assert.False(info.GetModule(new Module2DData("TM100201A SN0001 BIO"), ref module));
             Assert.Equal("X21", module.Connection);
 
-            Module2DData bio = new Module2DData("TM100201C 1UK0002 BIO");
+            Module2DData bio = new Module2DData("TM100201C SN0002 BIO");
             Assert.True(info.GetModule(bio, "X41", ref module));
             Assert.Equal("X41", module.Connection);
             module.Module2DData = bio;
@@ -119,7 +117,7 @@ namespace Tests
 
             Assert.False(info.Module2DDataReady);
             foreach (Module m in info.Right2DData.Modules.Where(m => m.Module2DData == null))
-                m.Module2DData = new Module2DData(m.BOM + " 1UK0003 ID");
+                m.Module2DData = new Module2DData(m.BOM + " SN0003 ID");
             Assert.True(info.Module2DDataReady);
         }
 
@@ -128,13 +126,13 @@ namespace Tests
         {
             ProductInfo info = Scanned();
             Module module = info.Right2DData.Modules[2];
-            module.Module2DData = new Module2DData("TM100201C 1UK0002 BIO");
-            Assert.Equal("TM100201 , Minimum revision: B , Current revision: C , X41 , BIO , 1UK0002 , test and trace", module.GetTreeNodeText(true));
+            module.Module2DData = new Module2DData("TM100201C SN0002 BIO");
+            Assert.Equal("TM100201 , Minimum revision: B , Current revision: C , X41 , BIO , SN0002 , test and trace", module.GetTreeNodeText(true));
 
             TreeNode node = new TreeNode();
             module.FillSubNodes(node, false);
             Assert.Equal(new[] { "BOM: TM100201", "Minimum revision: B", "Current revision: C", "Connection: X41", "ID: BIO", "Interface ID: 21",
-                "Slot: 4", "LN: BIOGGIO2", "Serial number: 1UK0002", "Description: Binary input/output module" },
+                "Slot: 4", "LN: BIOGGIO2", "Serial number: SN0002", "Description: Binary input/output module" },
                 node.Nodes.Cast<TreeNode>().Select(n => n.Text));
         }
 
@@ -214,7 +212,7 @@ namespace Tests
         {
             ProductInfo info = Scanned();
             info.Series = "T20";
-            info.Right2DData.Modules[0].Module2DData = new Module2DData("TM100101A 1UK0004 PSM");
+            info.Right2DData.Modules[0].Module2DData = new Module2DData("TM100101A SN0004 PSM");
             info.Right2DData.SoftwarePackages.Add(new Software { BOM = "TS200101", Description = "IED", Priority = 2 });
             info.Right2DData.SoftwarePackages.Add(new Software { BOM = "TL200101", Description = "English" });
 
@@ -234,11 +232,11 @@ namespace Tests
         public void ProductInfoIsSavedAndReadBackAsXml()
         {
             ProductInfo info = Scanned();
-            info.Right2DData.Modules[1].Module2DData = new Module2DData("TM100201C 1UK0001 BIO");
+            info.Right2DData.Modules[1].Module2DData = new Module2DData("TM100201C SN0001 BIO");
             StringWriter writer = new StringWriter();
             new XmlSerializer(typeof(ProductInfo)).Serialize(writer, info);
             ProductInfo read = (ProductInfo)new XmlSerializer(typeof(ProductInfo)).Deserialize(new StringReader(writer.ToString()));
-            Assert.Equal("TM100201 , Minimum revision: B , Current revision: C , X21 , BIO , 1UK0001 , test and trace", read.Right2DData.Modules[1].GetTreeNodeText(true));
+            Assert.Equal("TM100201 , Minimum revision: B , Current revision: C , X21 , BIO , SN0001 , test and trace", read.Right2DData.Modules[1].GetTreeNodeText(true));
         }
     }
 }

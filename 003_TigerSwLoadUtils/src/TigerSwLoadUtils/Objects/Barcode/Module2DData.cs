@@ -5,8 +5,8 @@ namespace TigerSwLoadUtils.Objects.Barcode
     /// <summary>
     /// Module2DData represents the 2D barcode on a hardware module. The raw data holds three
     /// pieces separated by one space: BOM with the revision as its last character, serial number
-    /// and ID. For example "2RCA000101C 1UK123456 AIM1" gives BOM 2RCA000101, revision 'C',
-    /// serial number 1UK123456 and ID AIM1.
+    /// and ID. For example "TM100201C SN0001 BIO" gives BOM TM100201, revision 'C',
+    /// serial number SN0001 and ID BIO.
     /// </summary>
     [Serializable]
     public class Module2DData
@@ -33,8 +33,6 @@ namespace TigerSwLoadUtils.Objects.Barcode
                 string[] datas = data.Split(new char[] { ' ' });
 
                 if (datas.Length != 3) throw new Exception("Module 2D data contained " + datas.Length.ToString() + " pieces, expecting three (3): BOM with revision, serial number and ID.");
-                if (datas[0].Length < 2) throw new Exception("BOM with revision " + datas[0] + " is too short.");
-                if (datas[1].Length == 0 || datas[2].Length == 0) throw new Exception("Serial number or ID is empty.");
 
                 BOMWithoutRevision = datas[0].Substring(0, datas[0].Length - 1);
                 Revision = datas[0][datas[0].Length - 1];

@@ -17,7 +17,7 @@ namespace Tests
             foreach (string name in names.Split(','))
             {
                 var image = type.GetProperty(name, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).GetValue(null);
-                Assert.IsType<Bitmap>(image);
+                Assert.Equal(0, Assert.IsType<Bitmap>(image).GetPixel(0, 0).A);
             }
         }
 

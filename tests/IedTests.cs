@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using TigerSwLoadUtils.IED.IEDs;
 using TigerSwLoadUtils.IED.Protocols;
@@ -49,6 +51,28 @@ namespace Tests
             finally
             {
                 if (device != null) { device.Kill(); device.WaitForExit(); }
+            }
+        }
+
+        [Fact]
+        public void TwoLookUpsOfASilentDeviceEachGiveAMode()
+        {
+            var silent = new TcpListener(IPAddress.Loopback, 21);
+            silent.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
+            silent.Start();
+            try
+            {
+                Tiger first = null;
+                Thread lookUp = new Thread(() => first = new Tiger("127.0.0.1"));
+                lookUp.Start();
+                Thread.Sleep(1000);
+                Assert.Equal(IEDMode.Unknown, new Tiger("127.0.0.1").Mode);
+                lookUp.Join();
+                Assert.Equal(IEDMode.Unknown, first.Mode);
+            }
+            finally
+            {
+                silent.Stop();
             }
         }
     }

@@ -22,7 +22,7 @@ namespace TigerSwLoadUtils.IED.Protocols
         /// </summary>
         public static IEDMode GetIEDMode(string id)
         {
-            string handle = string.Format("IEDModeResolver {0}", id);
+            string handle = string.Format("IEDModeResolver {0} {1}", id, Guid.NewGuid());
             IFTP ftp = CommunicationManager.CreateFTPCommunication(handle, new FTPSettings(id, FtpControlPort, FtpDataPort, Timeout, SecurityMode.None));
             try
             {

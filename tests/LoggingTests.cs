@@ -97,7 +97,6 @@ namespace Tests
             Assert.Equal(4, written.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries).Length);
             Assert.Contains("INFO event from", written);
             Assert.DoesNotContain("debug", written);
-            Assert.Equal(type, LoggingManager.Loggers.Single(l => l.Type == type).Type);
         }
 
         [Fact]

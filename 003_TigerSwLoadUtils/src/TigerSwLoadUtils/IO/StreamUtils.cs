@@ -19,8 +19,12 @@ namespace TigerSwLoadUtils.IO
                 {
                     return new FileStream(path, mode, access, share);
                 }
-                catch (IOException exception) when (attempt < retries && !(exception is FileNotFoundException) && !(exception is DirectoryNotFoundException))
+                catch (IOException exception)
                 {
+                    if (attempt >= retries || exception is FileNotFoundException || exception is DirectoryNotFoundException)
+                    {
+                        throw;
+                    }
                     Thread.Sleep(delayMs);
                 }
             }

@@ -47,7 +47,8 @@ namespace TigerSwLoadUtils.IEDInformation.Definitions
         Module4SlotNumber,
         Module4ID,
         Module4Description,
-        Module4LN,        Language_en_gb_1,
+        Module4LN,
+        Language_en_gb_1,
         Language_de_de_1,
         Language_en_us_1
     }

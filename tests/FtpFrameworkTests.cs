@@ -291,6 +291,10 @@ namespace Tests
             var detail = Assert.IsType<LocalFileDetail>(explorer.GetFileDetails(htdocs).Single());
             Assert.Equal(19, detail.Size);
             Assert.Equal(DeviceFtpFixture.Stamp, detail.Modified);
+            string plain = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+            File.WriteAllText(Path.Combine(plain, "README"), "");
+            Assert.False(((LocalFileDetail)explorer.GetFileDetails(plain).Single()).IsDirectory);
+            Directory.Delete(plain, true);
         }
 
         [Theory]
@@ -299,6 +303,7 @@ namespace Tests
         [InlineData("-rw-r--r-- 1 ftp ftp|260|Jul 13  2010|notes.txt", false, "notes.txt", 260, "2010-07-13 00:00:00")]
         [InlineData("drwxr-xr-x 1 ftp ftp|0|Jan  2  2009|logs", true, "logs", 0, "2009-01-02 00:00:00")]
         [InlineData("-rw-r--r-- 1 ftp ftp|1234|Mar  4 05:06|a.txt", false, "a.txt", 1234, "03-04 05:06")]
+        [InlineData("07/14/2011  04:37 AM               260 release_notes.txt", false, "release_notes.txt", 260, "2011-07-14 04:37:00")]
         public void ListItemFactoryParsesListingLines(string line, bool directory, string name, long size, string modified)
         {
             // Unix lines: fixed columns (size right-aligned before column 35, date at 36, name at 49).
@@ -312,6 +317,46 @@ namespace Tests
             Assert.Equal(size, item.Size);
             Assert.Equal(DateTime.Parse(modified, System.Globalization.CultureInfo.InvariantCulture), item.Modified);
             Assert.Equal(line, item.RawLine);
+        }
+
+        [Fact]
+        public void ListItemFactoryTakesMlsdFactsInAnyOrder()
+        {
+            IListItem item = ListItems.ListItemFactory.ParseMLSxLine("modify=20110713065414;type=file;size=260; notes.txt");
+            Assert.Equal("notes.txt", item.Name);
+            Assert.Equal(260, item.Size);
+            Assert.Equal(new DateTime(2011, 7, 13, 6, 54, 14, DateTimeKind.Utc).ToLocalTime(), item.Modified);
+        }
+
+        /// <summary>A one-client server on a free loopback port: greets, then answers each command with
+        /// the next reply.</summary>
+        private static int Scripted(params string[] replies)
+        {
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            new System.Threading.Thread(() =>
+            {
+                using (var client = listener.AcceptTcpClient())
+                using (var reader = new StreamReader(client.GetStream()))
+                using (var writer = new StreamWriter(client.GetStream()) { AutoFlush = true, NewLine = "\r\n" })
+                {
+                    writer.WriteLine("220 Stand-in FTP server.");
+                    foreach (string reply in replies.Where(r => reader.ReadLine() != null))
+                        writer.WriteLine(reply);
+                    reader.ReadLine();
+                }
+                listener.Stop();
+            }) { IsBackground = true }.Start();
+            return ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+        }
+
+        [Fact]
+        public void ChangeDirTakesAReplyWithoutQuotes()
+        {
+            IFTP ftp = new FTP("scripted", new FTPSettings("127.0.0.1", Scripted("250 Directory changed to /data"), 0, 5000, SecurityMode.None));
+            ftp.Connect();
+            ftp.ChangeDir("/data");
+            ftp.Disconnect();
         }
 
         [Theory]

@@ -7,7 +7,7 @@ Serves a local folder on 127.0.0.1 the way the device does:
   * LIST lines are in the device's style: "name size|<DIR> dd/MM/yy HH:mm:ss";
   * RNTO with a bare name renames inside the folder of the RNFR path;
   * LIST of a missing file gives an empty listing (NLST and the other commands still fail);
-  * the multi-line FEAT reply is sent in one piece.
+  * the multi-line FEAT reply is sent in two network segments, 0.2 s apart.
 
   device_ftp_server.py ROOT --user NAME:PASSWORD [--user ...] [--port 21]
                        [--greeting "FTP server ready."] [--cert PEM]
@@ -31,8 +31,8 @@ from pyftpdlib.servers import FTPServer
 DRIVE = re.compile(r"^/*([A-Za-z]):")
 
 
-def feat_in_one_piece(ftp_feat):
-    """The device sends its multi-line FEAT reply in one piece (its client takes a reply from one read)."""
+def feat_in_two_pieces(ftp_feat):
+    """Sends the multi-line FEAT reply in two segments, as a reply may arrive over a network."""
     def ftp_FEAT(self, line):
         parts = []
         self.push = parts.append
@@ -40,11 +40,12 @@ def feat_in_one_piece(ftp_feat):
             ftp_feat(self, line)
         finally:
             del self.push
-        self.push("".join(parts))
+        self.push(parts[0])
+        self.ioloop.call_later(0.2, self.push, "".join(parts[1:]))
     return ftp_FEAT
 
 
-FTPHandler.ftp_FEAT = feat_in_one_piece(FTPHandler.ftp_FEAT)
+FTPHandler.ftp_FEAT = feat_in_two_pieces(FTPHandler.ftp_FEAT)
 
 
 class DeviceFS(AbstractedFS):

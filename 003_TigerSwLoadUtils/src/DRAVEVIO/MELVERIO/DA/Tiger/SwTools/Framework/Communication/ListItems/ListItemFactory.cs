@@ -31,7 +31,9 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.ListItems
             // The name is whatever follows the last semicolon, so a name that itself contains ';'
             // is cut at its last one.
             string name = values[values.Length - 1].Trim();
-            int size = 0;
+            long size = 0;
+            // Kept until the loop ends, as the modify fact may come before the type fact.
+            DateTime modified = DateTime.MinValue;
 
             foreach (var value in values)
             {
@@ -57,21 +59,19 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.ListItems
                         if (separatorIndex > 0)
                             _values[1] = _values[1].Remove(separatorIndex);
 
-                        DateTime modified;
                         // AssumeUniversal treats the stamp as UTC and returns it converted to
                         // local time, e.g. 20110713065414 is 06:54:14 UTC.
-                        if (DateTime.TryParseExact(_values[1], "yyyyMMddHHmmss", CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal, out modified))
-                            listItem.Modified = modified;
-                        else
+                        if (!DateTime.TryParseExact(_values[1], "yyyyMMddHHmmss", CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal, out modified))
                             throw new Exception(string.Format("Cannot parse string {0} to DateTime object!", _values[1]));
                     }
                     else if (_values[0].ToUpperInvariant() == "SIZE")
-                        if(!int.TryParse(_values[1], out size))
+                        if(!long.TryParse(_values[1], out size))
                             size = 0;
                 }
             }
 
             listItem.Name = name;
+            listItem.Modified = modified;
             // Directories get no size.
             if(listItem is ListItems.File)
                 listItem.SetSize(size);
@@ -94,11 +94,12 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.ListItems
                 throw new Exception("Cannot parse empty MLST / MLSD line to IListItem!");
 
             string name = string.Empty;
-            int size = 0;
+            long size = 0;
             DateTime modified;
 
-            // Matches a type letter followed by three rwx triplets, e.g. drwxr-xr-x or -rw-r--r--.
-            if (Regex.IsMatch(line, "^[d-]([r-][w-][x-]){3}"))
+            // Matches a type letter followed by three rwx triplets, e.g. drwxr-xr-x, -rw-r--r-- or
+            // lrwxrwxrwx (a link, listed as a file).
+            if (Regex.IsMatch(line, "^[dl-]([r-][w-][x-]){3}"))
             {
                 // Unix LS
                 name = line.Substring(49);
@@ -111,7 +112,7 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.ListItems
                 {
                     listItem = new ListItems.File();
                     // Bug 14003: Added try/catch for integer cast due to line parse errors
-                    if (!int.TryParse(line.Substring(22, 13).Trim(), out size))
+                    if (!long.TryParse(line.Substring(22, 13).Trim(), out size))
                         size = 0;
                 }
 
@@ -135,6 +136,11 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.ListItems
                     values = new string[] { values[0], date, time, values[2] };
                 }
 
+                // A 12-hour time such as "04:37 AM" is joined into one part, giving the same four
+                // parts as a line with a 24-hour time.
+                if (values.Length == 5 && values[0].Contains("/"))
+                    values = new string[] { values[0], values[1] + " " + values[2], values[3], values[4] };
+
                 // Bug 14457: FTP list view content doesn't appear sometimes, some lines in the content couldn't be parsed.
                 // There are cases the server replies a line starts with date and time instead of size and name. Shown as follows:
                 // 07/14/2011  04:37 AM               260 release_notes.txt
@@ -157,9 +163,9 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.ListItems
                     nameOrType = values[1];
                 }
 
-                // Date and time that don't match d/M/y HH:mm:ss give DateTime.MinValue instead of
-                // an error.
-                if (!DateTime.TryParseExact(dateTime, "d/M/y HH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out modified))
+                // Date and time that match neither d/M/y HH:mm:ss nor the month-first M/d/yyyy h:mm tt
+                // give DateTime.MinValue instead of an error.
+                if (!DateTime.TryParseExact(dateTime, new string[] { "d/M/y HH:mm:ss", "M/d/yyyy h:mm tt" }, CultureInfo.InvariantCulture, DateTimeStyles.None, out modified))
                 {
                     modified = DateTime.MinValue;
                 }
@@ -175,7 +181,7 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.ListItems
                     name = folderOrSize;
 
                     // A non-numeric size gives 0.
-                    if (!int.TryParse(nameOrType, out size))
+                    if (!long.TryParse(nameOrType, out size))
                         size = 0;
                 }
             }

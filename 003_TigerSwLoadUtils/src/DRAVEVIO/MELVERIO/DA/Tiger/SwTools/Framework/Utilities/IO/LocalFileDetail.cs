@@ -102,9 +102,9 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Utilities.IO
             // LastWriteTime is in local time.
             this.Modified = fi.LastWriteTime;
 
-            // IsDirectory is decided from the name alone, with no file-system check: any path
-            // without an extension, such as "c:\Data\README", gives true.
-            if (String.IsNullOrEmpty(Path.GetExtension(filePath)))
+            // IsDirectory is decided by the file system, not by the name: a file without an
+            // extension, such as "c:\Data\README", gives false.
+            if (Directory.Exists(filePath))
             {
                 this.IsDirectory = true;
             }

@@ -392,13 +392,14 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Helpers.FTP
         {
             // A new command is refused while earlier replies are still unread, so that a stale
             // reply is never taken as the answer to this command. Reading ServerRepliesWaiting
-            // consumes those replies, so they are gone once this exception is thrown.
-            if (!String.IsNullOrEmpty(ServerRepliesWaiting))
+            // consumes those replies, so they are read once and listed in the exception.
+            string repliesWaiting = ServerRepliesWaiting;
+            if (!String.IsNullOrEmpty(repliesWaiting))
             {
                 StringBuilder sb = new StringBuilder();
                 sb.AppendLine("Check sequence because there are following server replies waiting:");
                 sb.AppendLine("");
-                sb.AppendLine(ServerRepliesWaiting);
+                sb.AppendLine(repliesWaiting);
 
                 throw new Exception(sb.ToString());
             }
@@ -757,10 +758,11 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Helpers.FTP
             WriteLog(string.Format("\tServer replied: {0}", serverReply.Reply));
             WriteLog("");
 
-            // The data channel is closed only after the server confirms the listing.
+            // The data channel is closed whether or not the server confirms the listing.
             if (serverReply.Code.Enumeration == ReturnCodeEnum.FileActionSuccessful) CloseDataChannel();
             else
             {
+                CloseDataChannel();
                 ReturnCode code = (ReturnCode)ReturnCodeManager.ReturnCodes[ReturnCodeEnum.FileActionSuccessful];
                 string exceptionMessage = string.Format("\tExpecting code {0} but server replied: {1}", code.Code, serverReply.Reply);
                 throw new ServerReplyException(ServerReplyException.Type.UnexpectedReply, exceptionMessage, null);
@@ -866,9 +868,10 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Helpers.FTP
             {
                 case ReturnCodeEnum.RequestedFileActionOkay:
                     
-                    // A reply containing a slash is taken to carry the new path in quotes.
-                    // Otherwise, the requested path is applied to the tracked directory as given.
-                    if (serverReply.Reply.Contains("/"))
+                    // A reply containing a slash and quotes is taken to carry the new path in the
+                    // quotes. Otherwise, the requested path is applied to the tracked directory as
+                    // given.
+                    if (serverReply.Reply.Contains("/") && serverReply.Reply.Contains("\""))
                     {
                         int iStart = serverReply.Reply.IndexOf('"') + 1;
                         int iEnd = serverReply.Reply.LastIndexOf('"');

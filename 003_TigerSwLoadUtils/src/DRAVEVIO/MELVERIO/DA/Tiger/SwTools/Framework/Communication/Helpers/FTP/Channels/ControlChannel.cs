@@ -40,8 +40,7 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Helpers.FTP
         {
             _settings = settings;
             _streamLock = new object();
-            // Applies only to outgoing commands. Replies are always decoded as ASCII in
-            // ReadFromStream.
+            // Applies to outgoing commands and to the replies decoded in ReadFromStream.
             _encoding = Encoding.ASCII;
         }
 
@@ -98,6 +97,9 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Helpers.FTP
         {
             // A line starts a new reply when its first three characters parse as an integer, e.g.
             // "220 Ready".
+            if (receivedMessage.Length < 3)
+                return false;
+
             string numberCode = receivedMessage.Substring(0, 3);
             int result;
 
@@ -110,11 +112,17 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Helpers.FTP
             int length = 0;
 
             byte[] buffer = new byte[_client.ReceiveBufferSize];
-            // One Read per call. Only the bytes this read returns are parsed into replies.
             length = _stream.Read(buffer, 0, buffer.Length);
 
             // Read the buffer in a string
-            string serverResponseString = System.Text.Encoding.ASCII.GetString(buffer, 0, length);
+            string serverResponseString = _encoding.GetString(buffer, 0, length);
+            // A reply may arrive in several segments: reading goes on until the last line is
+            // complete and is a final "NNN text" line, or the server closes the connection.
+            while (length > 0 && !IsFinalLine(serverResponseString))
+            {
+                length = _stream.Read(buffer, 0, buffer.Length);
+                serverResponseString += _encoding.GetString(buffer, 0, length);
+            }
             // Splitting on CR and LF separately and dropping empty entries removes the CRLF pairs
             // and any blank lines.
             string[] lines = serverResponseString.Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
@@ -140,9 +148,19 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Helpers.FTP
                 }
             }
             
-            replies.Add(reply);    
+            // Nothing was read when the server closed the connection; no reply is added then.
+            if (reply != null)
+                replies.Add(reply);    
 
             return replies;
+        }
+
+        private bool IsFinalLine(string received)
+        {
+            string[] lines = received.Split('\n');
+            string line = lines.Length > 1 ? lines[lines.Length - 2] : string.Empty;
+
+            return received.EndsWith("\n") && IsFTPResponse(line) && (line.Length == 3 || line[3] != '-');
         }
 
         #endregion Internal
@@ -173,17 +191,17 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Helpers.FTP
                             }
                             while (_client.Client.Connected);
                         }
-
-                        // This may be the SslStream set by Secure. It is closed before the client.
-                        if (_stream != null)
-                        {
-                            _stream.Close();
-                            _stream = null;
-                        }
-
-                        _client.Close();
                     }
 
+                    // This may be the SslStream set by Secure. It is closed before the client, also
+                    // when the connection has already dropped.
+                    if (_stream != null)
+                    {
+                        _stream.Close();
+                        _stream = null;
+                    }
+
+                    _client.Close();
                     _client = null;
                 }
             }
@@ -302,7 +320,7 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Helpers.FTP
             // also closes the network stream. The callback decides whether the server certificate
             // is accepted.
             SslStream stream = new SslStream((Stream)_client.GetStream(), false, callback);
-            stream.AuthenticateAsClient(string.Empty);
+            stream.AuthenticateAsClient(_settings.Host);
 
             _stream = stream;
         }

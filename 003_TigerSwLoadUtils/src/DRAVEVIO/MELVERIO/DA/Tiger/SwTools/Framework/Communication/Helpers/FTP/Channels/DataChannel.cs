@@ -90,7 +90,7 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Helpers.FTP
             {
                 // The handshake runs here, before any data moves. A rejected certificate arrives
                 // as AuthenticationException.
-                sslStream.AuthenticateAsClient(string.Empty);
+                sslStream.AuthenticateAsClient(_settings.Host);
             }
             catch (AuthenticationException reqex)
             {
@@ -135,16 +135,16 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Helpers.FTP
                             System.Threading.Thread.Sleep(1000);
                         } while (_client.Client.Connected);
                     }
-
-                    if (_stream != null)
-                    {
-                        _stream.Close();
-                        _stream = null;
-                    }
-                    _client.Close();
                 }
-                // Cleared even when the client was already disconnected, so Online returns false
-                // afterwards.
+
+                // Closed and cleared even when the client was already disconnected, so Online
+                // returns false afterwards.
+                if (_stream != null)
+                {
+                    _stream.Close();
+                    _stream = null;
+                }
+                _client.Close();
                 _client = null;
             }
         }

@@ -95,6 +95,14 @@ namespace Tests
         }
 
         [Fact]
+        public void ChildNodesHaveValuesLooksPastAnEmptyFirstGrandchild()
+        {
+            XmlDocument document = new XmlDocument();
+            document.LoadXml("<A><B><C><D/></C><E IEDValue=\"x\"/></B></A>");
+            Assert.True(new MenuManager().ChildNodesHaveValues(document.DocumentElement));
+        }
+
+        [Fact]
         public void LanguageNodesAreAddedUnderLanguages()
         {
             MenuManager menu = new MenuManager();
@@ -154,7 +162,7 @@ namespace Tests
                 ToolStripItemCollection file = ((ToolStripMenuItem)view.MainMenuStrip.Items[0]).DropDownItems;
                 Exception failure = null;
                 string[] rows = null, colours = null, opened = null;
-                bool expanded = false, collapsed = false;
+                bool expanded = false, collapsed = false, told = false;
                 view.Shown += (s, e) =>
                 {
                     try
@@ -170,6 +178,18 @@ namespace Tests
                         AnswerFileDialog(Path.Combine(folder, "info.xml"));
                         file[1].PerformClick();
                         AnswerFileDialog(Path.Combine(folder, "info.txt"));
+                        file[1].PerformClick();
+                        AnswerFileDialog("/proc/info.xml");
+                        Timer box = new Timer { Interval = 200 };
+                        box.Tick += (s2, e2) =>
+                        {
+                            Form shown = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !(f is DiagnosticsView) && f.Text == view.Text);
+                            if (shown == null) return;
+                            box.Dispose();
+                            told = true;
+                            DialogSupport.Click(shown, "OK");
+                        };
+                        box.Start();
                         file[1].PerformClick();
                         AnswerFileDialog(Path.Combine(folder, "info.xml"));
                         file[0].PerformClick();
@@ -193,6 +213,7 @@ namespace Tests
                 Assert.Equal(new[] { "Green/Green", "Green/Green", "Green/Green", "Green/Green", "Red/Red", "Green/Green" }, colours);
                 Assert.True(expanded);
                 Assert.True(collapsed);
+                Assert.True(told, "a failed save was not told");
                 Assert.Null(new XmlDocument { InnerXml = File.ReadAllText(Path.Combine(folder, "info.xml")) }.SelectSingleNode("//Module2"));
                 Assert.Contains("\t\tSerial number: SN0000012345", File.ReadAllText(Path.Combine(folder, "info.txt")));
                 Assert.Equal(new[] { "IED info", "2", "1" }, opened);

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
 using System.Text;
 using DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Utilities.Checksum;
 using DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Utilities.Encoders;
@@ -53,6 +56,21 @@ namespace Tests
         public void FileSizeUsesBinaryUnits(long bytes, string text)
         {
             Assert.Equal(text, FileSizeConverter.ToFileSize(bytes).Replace(',', '.'));
+        }
+
+        [Fact]
+        public void PropertyComparersTakeANewPropertyOfAnotherType()
+        {
+            PropertyDescriptorCollection properties = TypeDescriptor.GetProperties(typeof(Tuple<int, string>));
+            var first = new TigerSwLoadUtils.Lists.PropertyComparer<Tuple<int, string>>(properties["Item1"], ListSortDirection.Ascending);
+            var second = new DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Utilities.Lists.PropertyComparer<Tuple<int, string>>(properties["Item1"], ListSortDirection.Ascending);
+            first.SetPropertyAndDirection(properties["Item2"], ListSortDirection.Ascending);
+            second.SetPropertyAndDirection(properties["Item2"], ListSortDirection.Descending);
+            var items = new List<Tuple<int, string>> { Tuple.Create(1, "b"), Tuple.Create(2, "a") };
+            items.Sort(first);
+            Assert.Equal(2, items[0].Item1);
+            items.Sort(second);
+            Assert.Equal(1, items[0].Item1);
         }
     }
 }

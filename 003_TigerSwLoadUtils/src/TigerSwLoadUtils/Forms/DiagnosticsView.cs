@@ -397,9 +397,10 @@ namespace TigerSwLoadUtils.Forms
                         break;
                 }
             }
-            catch (Exception)
+            catch (Exception exception)
             {
-
+                // A failed save is told, so nothing is taken as saved that was not written.
+                MessageBox.Show(string.Format("Failed to save diagnostics. Exception message: {0}", exception.Message), Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -525,9 +526,10 @@ namespace TigerSwLoadUtils.Forms
                         break;
                 }
             }
-            catch (Exception)
+            catch (Exception exception)
             {
-
+                // A failed save is told, so nothing is taken as saved that was not written.
+                MessageBox.Show(string.Format("Failed to save diagnostics. Exception message: {0}", exception.Message), Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 

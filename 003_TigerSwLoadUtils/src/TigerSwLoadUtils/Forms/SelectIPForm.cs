@@ -114,9 +114,10 @@ namespace TigerSwLoadUtils.Forms
         /// <param name="e">specifies the event data</param>
         private void radioButtonFrontPort_CheckedChanged(object sender, EventArgs e)
         {
-            // Runs on every change of Checked, including when the button is cleared, because the
-            // handler does not test Checked.
-            SetIPAddress(FRONT_PORT_DEFAULT_IP);
+            // Runs on every change of Checked; only checking the button sets its address, so
+            // clearing it does not store the default as the custom address.
+            if (radioButtonFrontPort.Checked)
+                SetIPAddress(FRONT_PORT_DEFAULT_IP);
         }
 
         /// <summary>
@@ -126,7 +127,8 @@ namespace TigerSwLoadUtils.Forms
         /// <param name="e">specifies the event data</param>
         private void radioButtonRearPort_CheckedChanged(object sender, EventArgs e)
         {
-            SetIPAddress(REAR_PORT_DEFAULT_IP);
+            if (radioButtonRearPort.Checked)
+                SetIPAddress(REAR_PORT_DEFAULT_IP);
         }
 
         /// <summary>

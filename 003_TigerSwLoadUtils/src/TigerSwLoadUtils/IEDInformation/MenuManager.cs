@@ -52,6 +52,7 @@ namespace TigerSwLoadUtils.IEDInformation
 
 			Document = new System.Xml.XmlDocument();
 			Document.Load( stream );
+			stream.Close();
 		}
 
 		/// <summary>
@@ -386,7 +387,8 @@ namespace TigerSwLoadUtils.IEDInformation
 			// in-memory menu intact.
 			XmlDocument document = (XmlDocument)this.Document.Clone();
 			XmlNode root = document.DocumentElement;
-			XmlNodeList nodes = root.SelectNodes( "//HWModules/*" );
+			// The matches are copied first, as removing nodes would end the enumeration early.
+			XmlNode[] nodes = root.SelectNodes( "//HWModules/*" ).Cast<XmlNode>().ToArray();
 			foreach( XmlNode node in nodes )
 			{
 				if( node.Attributes[ "Found" ] != null && node.Attributes[ "Found" ].Value == "False" )
@@ -445,8 +447,9 @@ namespace TigerSwLoadUtils.IEDInformation
 					return true;
 				else if( childNode.HasChildNodes )
 				{
-					foreach( XmlNode grandChildNode in childNode.ChildNodes )
-						return ChildNodesHaveValues( grandChildNode );
+					// All the child's own children and their descendants are checked.
+					if( ChildNodesHaveValues( childNode ) )
+						return true;
 				}
 			}
 

@@ -10,7 +10,7 @@ namespace TigerSwLoadUtils.Lists
     {
         #region Variables
 
-        private readonly IComparer comparer;
+        private IComparer comparer;
 
         #endregion
 
@@ -43,6 +43,8 @@ namespace TigerSwLoadUtils.Lists
         private void SetPropertyDescriptor(PropertyDescriptor descriptor)
         {
             propertyDescriptor = descriptor;
+            // A property of another type needs the comparer for that type.
+            comparer = (IComparer)typeof(Comparer<>).MakeGenericType(descriptor.PropertyType).InvokeMember("Default", BindingFlags.Static | BindingFlags.GetProperty | BindingFlags.Public, null, null, null);
         }
 
         private void SetListSortDirection(ListSortDirection direction)

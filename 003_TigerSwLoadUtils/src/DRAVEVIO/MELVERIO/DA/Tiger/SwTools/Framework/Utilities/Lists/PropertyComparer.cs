@@ -14,7 +14,7 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Utilities.Lists
     /// the list that needs to be compared</typeparam>
     public class PropertyComparer<T> : IComparer<T>
     {
-        private readonly IComparer comparer;
+        private IComparer comparer;
 
         private PropertyDescriptor propertyDescriptor;
         private int reverse;
@@ -67,9 +67,9 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Utilities.Lists
         /// <param name="descriptor">The descriptor</param>
         private void SetPropertyDescriptor(PropertyDescriptor descriptor)
         {
-            // The inner comparer stays the one built for the constructor's property type, so a new
-            // descriptor should have the same PropertyType.
+            // The inner comparer is built again for the new descriptor's PropertyType.
             propertyDescriptor = descriptor;
+            comparer = (IComparer)typeof(Comparer<>).MakeGenericType(descriptor.PropertyType).InvokeMember("Default", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.GetProperty, null, null, null);
         }
 
         /// <summary>

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading;
 using TigerSwLoadUtils.IO;
 using TigerSwLoadUtils.Logging;
@@ -61,6 +62,11 @@ namespace Tests
                              reopened.LoggedEvents.Select(e => e.Type + e.Description + e.LogEventTimestamp + e.Source));
                 Assert.Equal(logger.LoggedEvents[0].Timestamp.Date, reopened.LoggedEvents[0].Timestamp.Date);
                 Assert.Equal("broken", reopened.LoggedEvents[0].Exception.Message);
+
+                // A file written under this culture, whose time separator is '.', keeps its times.
+                File.WriteAllText(saved, Regex.Replace(File.ReadAllText(saved), @"(Timestamp=""[\d.]+ \d\d):(\d\d):(\d\d):", "$1.$2.$3."));
+                Assert.Equal(logger.LoggedEvents.Select(e => e.LogEventTimestamp.ToString()),
+                             LoggingManager.Open(saved).Single(l => l.SourceType == typeof(FileSource).ToString()).LoggedEvents.Select(e => e.LogEventTimestamp.ToString()));
             }
             finally
             {

@@ -52,6 +52,12 @@ namespace Tests
         }
 
         [Fact]
+        public void TextAfterThePackageGroupIsNoPackage()
+        {
+            Assert.Equal(new[] { "TS200101" }, new Right2DData("T20", "SN1|TM100101A X11<TM100301A X31><TS200101>|X|").SoftwarePackageBOMs);
+        }
+
+        [Fact]
         public void UnknownFirstFieldFails()
         {
             Exception ex = Assert.Throws<Exception>(() => new ProductInfo().Get2DDataType("ABC|x"));

@@ -167,9 +167,15 @@ namespace TigerSwLoadUtils.Engine
             
             tigerSwLoader.Start();
 			tigerSwLoader.WaitForExit();
-            TigerLoaderCoreUtils.InfoManager.ParseInfo(tmpFile);
-
-            if(File.Exists(tmpFile)) File.Delete(tmpFile);
+            tigerSwLoader.Dispose();
+            try
+            {
+                TigerLoaderCoreUtils.InfoManager.ParseInfo(tmpFile);
+            }
+            finally
+            {
+                if(File.Exists(tmpFile)) File.Delete(tmpFile);
+            }
         }
 
         /// <summary>
@@ -339,6 +345,9 @@ namespace TigerSwLoadUtils.Engine
 
                     scriptParser.SaveScriptFile(commandManager.Commands, m_currentTaskScriptFile);
 
+                    // An earlier task or a failed load leaves the flags set; the wait below needs
+                    // them cleared.
+                    ResetFlags();
                     m_backgroundWorker.RunWorkerAsync();
 
                     // Both conditions are needed because IsBusy turns false before the completed
@@ -556,6 +565,7 @@ namespace TigerSwLoadUtils.Engine
                     {
                         e.Result = false;
                     }
+                    tigerSwLoader.Dispose();
                     break;
                 }
 
@@ -639,6 +649,8 @@ namespace TigerSwLoadUtils.Engine
             catch (Exception ex)
             {
                 MessageReporter.Report(ex.Message, MessageReporter.MessageType.Error);
+                // The outcome stays a failure, but the wait loop must still end.
+                m_backgroundWorkerCompletedEventHandled = true;
             }
         }
 
@@ -651,9 +663,10 @@ namespace TigerSwLoadUtils.Engine
         private void logViewerProcess_Exited(object sender, EventArgs e)
         {
             // Runs on a thread pool thread when the viewer exits, since no SynchronizingObject is
-            // set.
-            if (!string.IsNullOrEmpty(m_logFile) && File.Exists(m_logFile))
-                File.Delete(m_logFile);
+            // set. The viewed file is deleted, not the log of a task started since.
+            string logFile = ((Process)sender).StartInfo.FileName;
+            if (!string.IsNullOrEmpty(logFile) && File.Exists(logFile))
+                File.Delete(logFile);
         }
 		#endregion
 	}

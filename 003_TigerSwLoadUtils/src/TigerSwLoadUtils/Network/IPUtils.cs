@@ -54,6 +54,7 @@ namespace TigerSwLoadUtils.Network
             // Timeouts and unreachable replies give false. Errors raised by Send itself reach the
             // caller as exceptions.
             PingReply reply = pingSender.Send(address, timeout, buffer, options);
+            pingSender.Dispose();
 
             if (reply.Status == IPStatus.Success)
             {
@@ -126,6 +127,7 @@ namespace TigerSwLoadUtils.Network
                 if (newAddress.Equals(address))
                 {
                     // Time to raise a alarm because there are no available addresses.
+                    pingSender.Dispose();
                     throw new TimeoutException("Could not find free IP address");
                 }
 
@@ -134,6 +136,7 @@ namespace TigerSwLoadUtils.Network
                 if (reply.Status != IPStatus.Success)
                 {
                     // Address found.
+                    pingSender.Dispose();
                     return newAddress;
                 }
             }

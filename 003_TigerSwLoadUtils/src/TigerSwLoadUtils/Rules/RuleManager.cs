@@ -86,7 +86,7 @@ namespace TigerSwLoadUtils.Rules
                 Stream s = assembly.GetManifestResourceStream(resource);
                 XmlSerializer ser = new XmlSerializer(typeof(ROOT));
 
-                using (XmlReader xrdr = XmlReader.Create(s))
+                using (XmlReader xrdr = XmlReader.Create(s, new XmlReaderSettings { CloseInput = true }))
                 {
                     ROOT root = (ROOT)ser.Deserialize(xrdr);
                     if (root != null)

@@ -104,8 +104,10 @@ namespace TigerSwLoadUtils.Logging.Helpers
             LogEventType logEventType = (LogEventType)Enum.Parse(typeof(LogEventType), node.Attributes[XmlFactory.TYPE].Value);
             Type type = LogEventTypes.GetType(logEventType);
             DateTime timestamp;
-            // The text is read in LogEventTimestampFormat.Format with the invariant culture.
-            DateTime.TryParseExact(node.Attributes[XmlFactory.TIMESTAMP].Value, LogEventTimestampFormat.Format, CultureInfo.InvariantCulture, DateTimeStyles.None, out timestamp);
+            // The text is read in LogEventTimestampFormat.Format with the invariant culture, or else
+            // with the current culture, under which an older file may have been written.
+            if (!DateTime.TryParseExact(node.Attributes[XmlFactory.TIMESTAMP].Value, LogEventTimestampFormat.Format, CultureInfo.InvariantCulture, DateTimeStyles.None, out timestamp))
+                DateTime.TryParseExact(node.Attributes[XmlFactory.TIMESTAMP].Value, LogEventTimestampFormat.Format, CultureInfo.CurrentCulture, DateTimeStyles.None, out timestamp);
             string description = node.Attributes[XmlFactory.DESCRIPTION].Value;
             string source = node.Attributes[XmlFactory.SOURCE].Value;
             Exception exception = null;

@@ -126,7 +126,7 @@ namespace TigerSwLoadUtils.Objects.Barcode
                             }
 
                             // Tells the flush below that a group has just closed, so the
-                            // untested-module state is left once its last token is stored.
+                            // group's state is left once its last token is stored.
                             softwarePackageEncountered = true;
                             readWholeString = true;
 
@@ -202,7 +202,7 @@ namespace TigerSwLoadUtils.Objects.Barcode
 
                             if(softwarePackageEncountered)
                             {
-                                startedReadingUntestedModule = false;
+                                startedReadingSwPackage = false;
                                 softwarePackageEncountered = false;
                             }
 
@@ -219,7 +219,7 @@ namespace TigerSwLoadUtils.Objects.Barcode
 
                             if (softwarePackageEncountered)
                             {
-                                startedReadingUntestedModule = false;
+                                startedReadingExtraTest = false;
                                 softwarePackageEncountered = false;
                             }
 

@@ -120,27 +120,37 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Helpers.MMS
             IntPtr deletable = System.Runtime.InteropServices.Marshal.AllocHGlobal(4);
             IntPtr list = System.Runtime.InteropServices.Marshal.AllocHGlobal(3300);
 
-            int returnCode = Service.VMD_GetNameList(_handle, 9, 0, string.Empty, false, string.Empty, totalantall, deletable, list);
-            switch (returnCode)
+            // The three buffers are freed however the call ends.
+            try
             {
-                // Successful
-                case 0:
-                    {
-                        // Names come back as one ANSI string separated by carriage returns. Empty
-                        // pieces are dropped, e.g. "A\rB\r" gives A and B.
-                        string[] _domains_temp = System.Runtime.InteropServices.Marshal.PtrToStringAnsi(list).Split('\r');
-
-                        foreach (string value in _domains_temp)
+                int returnCode = Service.VMD_GetNameList(_handle, 9, 0, string.Empty, false, string.Empty, totalantall, deletable, list);
+                switch (returnCode)
+                {
+                    // Successful
+                    case 0:
                         {
-                            if (value.Length > 0)
-                                _domains.Add(value);
+                            // Names come back as one ANSI string separated by carriage returns. Empty
+                            // pieces are dropped, e.g. "A\rB\r" gives A and B.
+                            string[] _domains_temp = System.Runtime.InteropServices.Marshal.PtrToStringAnsi(list).Split('\r');
+
+                            foreach (string value in _domains_temp)
+                            {
+                                if (value.Length > 0)
+                                    _domains.Add(value);
+                            }
+
                         }
+                        break;
 
-                    }
-                    break;
-
-                default:
-                    throw new ServiceException(ServiceException.Type.VMD_GetNameList_Failed, returnCode);
+                    default:
+                        throw new ServiceException(ServiceException.Type.VMD_GetNameList_Failed, returnCode);
+                }
+            }
+            finally
+            {
+                System.Runtime.InteropServices.Marshal.FreeHGlobal(totalantall);
+                System.Runtime.InteropServices.Marshal.FreeHGlobal(deletable);
+                System.Runtime.InteropServices.Marshal.FreeHGlobal(list);
             }
 
             // Save data to log
@@ -189,22 +199,30 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Helpers.MMS
             // device LD0 give ABCLD0.
             string logicalDevice = string.Format("{0}{1}", _technicalKey, dp.LogicalDevice);
 
-            int returnCode = Service.NamedVariableRead(_handle, logicalDevice, dp.VariableName, -1, buffer, 0, 0, 0, 0);
-            switch (returnCode)
+            // The buffer is freed however the read ends.
+            try
             {
-                case 0:
-                    // The buffer is read back only on a zero return, as a null-terminated ANSI
-                    // string.
-                    dp.Value = System.Runtime.InteropServices.Marshal.PtrToStringAnsi(buffer);
-                    break;
-                case -1:
-                    throw new ServiceException(ServiceException.Type.NamedVariableRead, "No such variable.", returnCode);
-                case -2:
-                    throw new ServiceException(ServiceException.Type.NamedVariableRead, "Variable not primitive.", returnCode);
-                case -3:
-                    throw new ServiceException(ServiceException.Type.NamedVariableRead, "Variable not readable (type not supported).", returnCode);
-                default:
-                    throw new ServiceException(ServiceException.Type.NamedVariableRead, "Unknown error.", returnCode);
+                int returnCode = Service.NamedVariableRead(_handle, logicalDevice, dp.VariableName, -1, buffer, 0, 0, 0, 0);
+                switch (returnCode)
+                {
+                    case 0:
+                        // The buffer is read back only on a zero return, as a null-terminated ANSI
+                        // string.
+                        dp.Value = System.Runtime.InteropServices.Marshal.PtrToStringAnsi(buffer);
+                        break;
+                    case -1:
+                        throw new ServiceException(ServiceException.Type.NamedVariableRead, "No such variable.", returnCode);
+                    case -2:
+                        throw new ServiceException(ServiceException.Type.NamedVariableRead, "Variable not primitive.", returnCode);
+                    case -3:
+                        throw new ServiceException(ServiceException.Type.NamedVariableRead, "Variable not readable (type not supported).", returnCode);
+                    default:
+                        throw new ServiceException(ServiceException.Type.NamedVariableRead, "Unknown error.", returnCode);
+                }
+            }
+            finally
+            {
+                System.Runtime.InteropServices.Marshal.FreeHGlobal(buffer);
             }
 
             WriteLog(string.Format("Data point value is {0}", dp.Value));

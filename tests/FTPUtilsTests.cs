@@ -143,11 +143,11 @@ namespace Tests
         }
 
         [Fact]
-        public void DeleteWithAsteriskRemovesEveryDottedFileOfTheFolder()
+        public void DeleteWithAsteriskRemovesTheFilesWithThatExtension()
         {
             string folder = MakeFolder("delmany", "a.txt", "b.bin", @"sub\c.txt");
             Assert.True(m_connection.Delete(folder + @"\*.txt", out m_log), m_log);
-            Assert.Equal(new[] { "sub" }, Directory.GetFileSystemEntries(m_server.Local(folder)).Select(Path.GetFileName));
+            Assert.Equal(new[] { "b.bin", "sub" }, Directory.GetFileSystemEntries(m_server.Local(folder)).Select(Path.GetFileName).OrderBy(n => n));
             Assert.True(File.Exists(m_server.Local(folder + @"\sub\c.txt")));
         }
 
@@ -171,9 +171,10 @@ namespace Tests
         [InlineData(@"d:\exist\b.txt", false)]
         [InlineData(@"d:\exist\*.txt", true)]
         [InlineData(@"d:\exist\*.bin", false)]
+        [InlineData(@"d:\exist\*.gz", true)]
         public void ExistFindsFilesByNameOrExtension(string path, bool expected)
         {
-            MakeFolder("exist", "a.txt", "c.cfg");
+            MakeFolder("exist", "a.txt", "c.cfg", "d.tar.gz");
             Assert.Equal(expected, m_connection.Exist(path, out m_log));
         }
 

@@ -138,15 +138,15 @@ namespace FTPUtils
 		}
 
 		/// <summary>
-		/// Returns everything after the first dot, so "a.tar.gz" gives "tar.gz". With no dot,
-		/// IndexOf gives -1, index becomes 0, and the whole name is returned.
+		/// Returns everything after the last dot, so "a.tar.gz" gives "gz". With no dot,
+		/// LastIndexOf gives -1, index becomes 0, and the whole name is returned.
 		/// </summary>
 		private string GetFileExtension(string fileName)
 		{
 			try
 			{
 				string fileExtension = string.Empty;
-				int index = fileName.IndexOf('.') + 1;
+				int index = fileName.LastIndexOf('.') + 1;
 				return fileName.Substring(index, fileName.Length - index);
 			}
 			catch (Exception ex)
@@ -402,10 +402,10 @@ namespace FTPUtils
 		}
 		
 		/// <summary>
-		/// Deletes only the entries with a dot in the name. Subfolders are left alone. Stops at the
-		/// first failed delete.
+		/// Deletes only the entries with a dot in the name and the given extension. Subfolders are
+		/// left alone. Stops at the first failed delete.
 		/// </summary>
-		private bool DeleteFiles(string path, ref string log)
+		private bool DeleteFiles(string path, string fileExtension, ref string log)
 		{
 			try
 			{
@@ -418,7 +418,7 @@ namespace FTPUtils
 
 				foreach (string file in fileList)
 				{
-					if (file.Contains("."))
+					if (file.Contains(".") && GetFileExtension(file).Equals(fileExtension))
 					{
 						string target = Path.Combine(path, file);
 						if (!DeleteFile(target, ref log))
@@ -917,7 +917,7 @@ namespace FTPUtils
 
 		/// <summary>
 		/// The dispatch depends on the dot rule. A path without a dot is deleted recursively as a
-		/// directory. A path with '*' deletes every dotted file in its folder, whatever the
+		/// directory. A path with '*' deletes every file in its folder with the extension of the
 		/// pattern. Exceptions are rethrown, not turned into false.
 		/// </summary>
 		public bool Delete(string path, out string log)
@@ -935,7 +935,7 @@ namespace FTPUtils
 				// Multiple files
 				else if (path.Contains(m_asteriskChar.ToString()))
 				{
-					return DeleteFiles(Path.GetDirectoryName(path), ref log);
+					return DeleteFiles(Path.GetDirectoryName(path), GetFileExtension(path), ref log);
 				}
 				// Single file
 				else

@@ -291,8 +291,7 @@ namespace FTPUtils
 				}
 				catch (WebException ex)
 				{
-					// A WebException with no response, such as a timeout, is swallowed here, so
-					// control falls through and the directory is reported as found.
+					// A WebException with no response, such as a timeout, is rethrown below.
 					if (ex.Response != null)
 					{
 						FtpWebResponse response = (FtpWebResponse)ex.Response;
@@ -306,17 +305,16 @@ namespace FTPUtils
 						{
 							log += " Host response: " + response.StatusDescription + "\n";
 							log += " Directory " + dirPath + " was not found.\n";
-							if (ftpResponse != null)
-								ftpResponse.Close();
+							response.Close();
 							return false;
 						}
 						else
 						{
-							if (ftpResponse != null)
-								ftpResponse.Close();
+							response.Close();
 							throw new Exception("Failed to get list directory. Host response: " + response.StatusDescription);
 						}
 					}
+					throw;
 				}
 				if (ftpResponse != null)
 					ftpResponse.Close();
@@ -699,8 +697,8 @@ namespace FTPUtils
 				}
 				catch (WebException ex)
 				{
-					// As in DirExist, a WebException with no response falls through and the check
-					// is reported as succeeded.
+					// As in DirExist, a WebException with no response is rethrown below, so the
+					// check fails.
 					if (ex.Response != null)
 					{
 						FtpWebResponse response = (FtpWebResponse)ex.Response;
@@ -715,14 +713,12 @@ namespace FTPUtils
 							log += " Host response: " + response.StatusDescription + "\n";
 							log += " Directory " + checkPath + " was not found.\n";
 							log += " FTP connection check failed!\n";
-							if (ftpResponse != null)
-								ftpResponse.Close();
+							response.Close();
 							return false;
 						}
 						else
 						{
-							if (ftpResponse != null)
-								ftpResponse.Close();
+							response.Close();
 							throw new Exception(
 								"Failed to get list from directory " + checkPath + "." +
 								" Status code: " + response.StatusCode + "." +
@@ -730,6 +726,7 @@ namespace FTPUtils
 								);
 						}
 					}
+					throw;
 				}
 				if (ftpResponse != null)
 					ftpResponse.Close();

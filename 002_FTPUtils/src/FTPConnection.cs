@@ -770,9 +770,11 @@ namespace FTPUtils
 
 				ftpRequest.UsePassive = m_usePassive;
 
-				Stream requestStream = ftpRequest.GetRequestStream();
-				requestStream.Write(file, 0, file.Length);
-				requestStream.Close();
+				using (Stream requestStream = ftpRequest.GetRequestStream())
+				{
+					requestStream.Write(file, 0, file.Length);
+				}
+				ftpRequest.GetResponse().Close();
 
 				log += " Upload succeeded.\n";
 			}
@@ -836,16 +838,16 @@ namespace FTPUtils
 				int bufferSize = 1024;
 				List<byte[]> readCache = new List<byte[]>();
 
+				FtpWebResponse ftpResponse = (FtpWebResponse)ftpRequest.GetResponse();
+				Stream responseStream = ftpResponse.GetResponseStream();
+
 				// Reads 1 KB chunks until Read returns 0. Short chunks are trimmed so that summing
 				// the lengths gives the exact file size, for example 2500 bytes becomes 1024 +
 				// 1024 + 452.
 				while (readCount != 0)
 				{
 					byte[] buffer = new byte[bufferSize];
-					// GetResponse is called on every pass. FtpWebRequest returns the same response
-					// for repeated calls, so this keeps reading one stream, but that stream and
-					// the response are never closed.
-					readCount = ftpRequest.GetResponse().GetResponseStream().Read(buffer, 0, buffer.Length);
+					readCount = responseStream.Read(buffer, 0, buffer.Length);
 					if (readCount < bufferSize)
 					{
 						byte[] trim = new byte[readCount];
@@ -854,6 +856,8 @@ namespace FTPUtils
 					}
 					readCache.Add(buffer);
 				}
+				responseStream.Close();
+				ftpResponse.Close();
 
 				// Count file length
 				int fileLength = 0;

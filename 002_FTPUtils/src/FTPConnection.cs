@@ -558,7 +558,7 @@ namespace FTPUtils
 				else
 				{
 					// Delete empty directory
-					if (!DeleteDirectory(path, ref log))
+					if (!path.EndsWith(":\\") && !DeleteDirectory(path, ref log))
 					{
 						throw new Exception("Failed to delete directory " + path);
 					}

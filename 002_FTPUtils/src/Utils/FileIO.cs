@@ -45,9 +45,10 @@ namespace FTPUtils.Utils
             try
             {
                 // FileMode.Create overwrites any existing file.
-                var fs = new FileStream(filePath, FileMode.Create);
-                fs.Write(file, 0, file.Length);
-                fs.Close();
+                using (var fs = new FileStream(filePath, FileMode.Create))
+                {
+                    fs.Write(file, 0, file.Length);
+                }
             }
             catch (Exception e)
             {

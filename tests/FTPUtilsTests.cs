@@ -227,5 +227,22 @@ namespace Tests
             Assert.Equal(isDirectory, detail.IsDirectory);
             Assert.Equal(DateTime.Parse(time), detail.CreateTime);
         }
+
+        private static FileDetail[] ParseListing(string listing)
+        {
+            var parse = typeof(FileDetail).Assembly.GetType("FTPUtils.Utils.FileDetailParser")
+                .GetMethod("GetFileDetails", BindingFlags.Public | BindingFlags.Static);
+            return (FileDetail[])parse.Invoke(null, new object[] { listing });
+        }
+
+        [Theory]
+        [InlineData("total 8\r\n-rw-r--r--   1 ftp      ftp           396 Oct 03  2004 web.config.txt\r\n", "web.config.txt", "2004-10-03")]
+        [InlineData("drwxr-xr-x   2 ftp      ftp          4096 Mar  5  2024 pub\r\n", "pub", "2024-03-05")]
+        public void UnixStyleListingsKeepTheirDate(string listing, string name, string time)
+        {
+            var detail = ParseListing(listing).Single();
+            Assert.Equal(name, detail.Name);
+            Assert.Equal(DateTime.Parse(time), detail.CreateTime);
+        }
     }
 }

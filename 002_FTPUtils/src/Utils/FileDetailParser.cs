@@ -11,9 +11,9 @@ namespace FTPUtils.Utils
     internal static class FileDetailParser
     {
         /// <summary>
-        /// Not used by any parser; the Unix parser passes IEDDATEFORMAT instead.
+        /// "Oct 03  2004" for older entries, "Oct 03 14:05" (this year) for recent ones.
         /// </summary>
-        private const string UNIXDATEFORMAT = "MMM dd HH:mm yyyy";
+        private static readonly string[] UNIXDATEFORMAT = { "MMM d yyyy", "MMM d HH:mm" };
 
         private const string WINDOWSDATEFORMAT = "MM-dd-yy hh:mmtt";
 
@@ -81,8 +81,7 @@ namespace FTPUtils.Utils
         {
             var trimmedDataRecord = dataRecord.Trim();
 
-            // Flags hold only the first 9 of the 10 permission characters.
-            var flags = trimmedDataRecord.Substring(0, 9);
+            var flags = trimmedDataRecord.Substring(0, 10);
             var isDirectory = flags[0] == 'd';
             // Skips the 10 permission characters plus one separator before the link count.
             trimmedDataRecord = trimmedDataRecord.Substring(11).Trim();
@@ -96,9 +95,7 @@ namespace FTPUtils.Utils
             var dateString = CutSubstringFromStringWithTrim(ref trimmedDataRecord, ' ', 8);
 
             DateTime modifyTime;
-            // This pattern rarely matches Unix dates, so most Unix records come back without a
-            // date.
-            var dateTimeParsed = DateTime.TryParseExact(dateString, IEDDATEFORMAT, CultureInfo.InvariantCulture, DateTimeStyles.None, out modifyTime);
+            var dateTimeParsed = DateTime.TryParseExact(dateString, UNIXDATEFORMAT, CultureInfo.InvariantCulture, DateTimeStyles.AllowWhiteSpaces, out modifyTime);
 
             var name = trimmedDataRecord;
 
@@ -173,6 +170,8 @@ namespace FTPUtils.Utils
                     switch (fileListStyle)
                     {
                         case FileListStyle.Unix:
+                            // A summary line such as "total 12" is no record.
+                            if (dataRecord.StartsWith("total ")) { continue; }
                             fileDetail = ParseFileDetailFromUnixStyleRecord(dataRecord);
                             break;
                         case FileListStyle.Windows:

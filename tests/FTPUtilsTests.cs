@@ -244,5 +244,12 @@ namespace Tests
             Assert.Equal(name, detail.Name);
             Assert.Equal(DateTime.Parse(time), detail.CreateTime);
         }
+
+        [Fact]
+        public void DeviceStyleListingsTakeFilesOf2GBAndMore()
+        {
+            var details = ParseListing("big.bin 3000000000 05/03/24 14:07:09\r\nsmall.bin 396 05/03/24 14:07:09\r\n");
+            Assert.Equal(new[] { 3000000000L, 396L }, details.Select(d => (long)d.Size));
+        }
     }
 }

@@ -27,14 +27,14 @@ namespace FTPUtils.Utils
             this.Name = name;
         }
 
-        public FileDetail(bool isDirectory, string name, int size)
+        public FileDetail(bool isDirectory, string name, long size)
         {
             this.IsDirectory = isDirectory;
             this.Name = name;
             this.Size = size;
         }
 
-        public FileDetail(bool isDirectory, DateTime createTime, string name, int size)
+        public FileDetail(bool isDirectory, DateTime createTime, string name, long size)
         {
             this.IsDirectory = isDirectory;
             this.CreateTime = createTime;
@@ -79,9 +79,6 @@ namespace FTPUtils.Utils
 
         public string Name { get; private set; }
 
-        /// <summary>
-        /// Int limits sizes to about 2 GB; larger values do not fit.
-        /// </summary>
-        public int Size { get; private set; }
+        public long Size { get; private set; }
     }
 }

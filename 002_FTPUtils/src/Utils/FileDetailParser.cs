@@ -45,6 +45,7 @@ namespace FTPUtils.Utils
             var dateTimeParsed = DateTime.TryParseExact(dateTimeString, WINDOWSDATEFORMAT, CultureInfo.InvariantCulture, DateTimeStyles.None, out modifyTime);
 
             bool isDirectory;
+            long size = 0;
             // Needs at least 5 characters left after the time; an entry with a name shorter than
             // that throws.
             if (trimmedDataRecord.Substring(0, 5) == "<DIR>")
@@ -54,7 +55,8 @@ namespace FTPUtils.Utils
             }
             else
             {
-                // Drops the size column and the single space after it; the size is never stored.
+                // Takes the size column, then drops it and the single space after it.
+                long.TryParse(trimmedDataRecord.Substring(0, trimmedDataRecord.IndexOf(' ')), out size);
                 trimmedDataRecord = trimmedDataRecord.Remove(0, trimmedDataRecord.IndexOf(' ') + 1);
                 isDirectory = false;
             }
@@ -63,11 +65,11 @@ namespace FTPUtils.Utils
 
             if (dateTimeParsed)
             {
-                return new FileDetail(isDirectory, modifyTime, name);
+                return new FileDetail(isDirectory, modifyTime, name, size);
             }
             else
             {
-                return new FileDetail(isDirectory, name);
+                return new FileDetail(isDirectory, name, size);
             }
         }
 
@@ -198,7 +200,7 @@ namespace FTPUtils.Utils
 
             string name = string.Empty;
             bool isDirectory = false;
-            int size = 0;
+            long size = 0;
 
             string[] dataRecordParts = dataRecord.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             // Three parts means size and date ran together; the last 8 characters of the middle
@@ -229,7 +231,7 @@ namespace FTPUtils.Utils
             else
             {
                 isDirectory = false;
-                if (!int.TryParse(parts[1], out size))
+                if (!long.TryParse(parts[1], out size))
                 {
                     // An unreadable size makes the whole listing call fail, not just this record.
                     throw new Exception(String.Format("{0} is not a valid size (integer)!", parts[1]));

@@ -400,8 +400,8 @@ namespace FTPUtils
 		}
 		
 		/// <summary>
-		/// Deletes only the entries with a dot in the name and the given extension. Subfolders are
-		/// left alone. Stops at the first failed delete.
+		/// Deletes only the entries with a dot in the name and the given extension (any extension
+		/// for "*"). Subfolders are left alone. Stops at the first failed delete.
 		/// </summary>
 		private bool DeleteFiles(string path, string fileExtension, ref string log)
 		{
@@ -416,7 +416,7 @@ namespace FTPUtils
 
 				foreach (string file in fileList)
 				{
-					if (file.Contains(".") && GetFileExtension(file).Equals(fileExtension))
+					if (file.Contains(".") && (fileExtension == "*" || GetFileExtension(file).Equals(fileExtension)))
 					{
 						string target = Path.Combine(path, file);
 						if (!DeleteFile(target, ref log))

@@ -739,11 +739,12 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Helpers.FTP
 
             StreamReader sr = new StreamReader(_channelManager.GetDataStream(), Encoding.ASCII);
 
-            // Lines are read as ASCII until the server ends the data stream. Every line, including
-            // any header or summary line, is passed to the parser.
+            // Lines are read as ASCII until the server ends the data stream. Every line but a Unix
+            // summary line such as "total 12" is passed to the parser.
             while (!(sr.Peek() < 0))
             {
                 string line = sr.ReadLine();
+                if (System.Text.RegularExpressions.Regex.IsMatch(line, @"^total \d+$")) continue;
                 IListItem listItem = ListItemFactory.ParseListLine(line);
                 directoryListing.Add(listItem);
                 WriteLog(string.Format("\t{0}", line));

@@ -182,9 +182,9 @@ namespace TigerSwLoadUtils.Forms
 
 		private void dataGridViewEvents_ColumnHeaderMouseClick( object sender, DataGridViewCellMouseEventArgs e )
 		{
-			// Tracks clicks on the timestamp header so the stored direction follows the grid's own
-			// toggling for the next refresh.
-			if( e.ColumnIndex == 0 )
+			// Tracks left clicks on the timestamp header, the only ones the grid sorts on, so the
+			// stored direction follows the grid's own toggling for the next refresh.
+			if( e.ColumnIndex == 0 && e.Button == MouseButtons.Left )
 			{
 				switch( m_sortDirection )
 				{

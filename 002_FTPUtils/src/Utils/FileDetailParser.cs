@@ -207,11 +207,11 @@ namespace FTPUtils.Utils
             // part are taken as the date.
             if (dataRecordParts.Length == 3)
             {
-                var firstPart = dataRecordParts[0];
-                var secondPart = dataRecordParts[1].Substring(0, dataRecordParts[1].Length - 8);
-                var lastPart = dataRecordParts[1].Substring(dataRecordParts[1].Length - 8);
-                var thirdPart = dataRecordParts[2];
-                dataRecordParts = new[] { firstPart, secondPart, lastPart, thirdPart };
+                var namePart = dataRecordParts[0];
+                var sizePart = dataRecordParts[1].Substring(0, dataRecordParts[1].Length - 8);
+                var datePart = dataRecordParts[1].Substring(dataRecordParts[1].Length - 8);
+                var timePart = dataRecordParts[2];
+                dataRecordParts = new[] { namePart, sizePart, datePart, timePart };
             }
 
             List<string> parts = new List<string>();

@@ -145,7 +145,6 @@ namespace FTPUtils
 		{
 			try
 			{
-				string fileExtension = string.Empty;
 				int index = fileName.LastIndexOf('.') + 1;
 				return fileName.Substring(index, fileName.Length - index);
 			}

@@ -22,7 +22,7 @@ namespace FTPUtils.Utils
                 byte[] file = new byte[fs.Length];
                 // A single Read may return fewer bytes than asked for, in which case this throws
                 // rather than returning a partial file.
-                int read_bytes = fs.Read(file, 0, (int)file.Length);
+                int read_bytes = fs.Read(file, 0, file.Length);
                 if (read_bytes != file.Length) { throw new Exception("Could not read file completely."); }
                 fs.Close();
 

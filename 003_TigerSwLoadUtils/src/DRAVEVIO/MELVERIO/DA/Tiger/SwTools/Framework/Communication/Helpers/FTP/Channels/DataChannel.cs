@@ -92,9 +92,9 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Helpers.FTP
                 // as AuthenticationException.
                 sslStream.AuthenticateAsClient(_settings.Host);
             }
-            catch (AuthenticationException reqex)
+            catch (AuthenticationException ex)
             {
-                throw new SslException(SslException.Type.FailedValidation, "Failed to enable SSL on data channel.", reqex.InnerException);
+                throw new SslException(SslException.Type.FailedValidation, "Failed to enable SSL on data channel.", ex.InnerException);
             }
 
             _stream = sslStream;

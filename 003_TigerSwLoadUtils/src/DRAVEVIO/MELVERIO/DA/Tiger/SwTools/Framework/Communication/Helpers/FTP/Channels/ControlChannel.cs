@@ -319,7 +319,7 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Helpers.FTP
             // Wraps the raw network stream. With leaveInnerStreamOpen false, closing the SslStream
             // also closes the network stream. The callback decides whether the server certificate
             // is accepted.
-            SslStream stream = new SslStream((Stream)_client.GetStream(), false, callback);
+            SslStream stream = new SslStream(_client.GetStream(), false, callback);
             stream.AuthenticateAsClient(_settings.Host);
 
             _stream = stream;

@@ -607,19 +607,19 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Helpers.FTP
             // if the command is rejected.
             _transferMode = transferMode;
 
-            string commandText = string.Empty;
+            string typeCode = string.Empty;
 
             switch (transferMode)
             {
                 case DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Helpers.FTP.Enumerations.TransferModeEnum.Binary:
-                    commandText = "I";
+                    typeCode = "I";
                     break;
                 case DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Helpers.FTP.Enumerations.TransferModeEnum.Text:
-                    commandText = "A";
+                    typeCode = "A";
                     break;
             }
 
-            Write(string.Format("{0} {1}", CommandManager.GetCmd(CommandEnum.SetTransferModeToASCIIOrBinary), commandText));
+            Write(string.Format("{0} {1}", CommandManager.GetCmd(CommandEnum.SetTransferModeToASCIIOrBinary), typeCode));
 
             List<ServerReply> serverReplies = Read();
             if (serverReplies.Count == 0) throw new ChannelException(ChannelException.Type.NoReply);

@@ -1183,8 +1183,7 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Helpers.FTP
             EnterPassiveMode();
 
             // As with downloads, only the file name part of the remote path is sent.
-            string command = string.Format("{0} {1}", CommandManager.GetCmd(CommandEnum.AcceptAndStoreDataAsFile), Path.GetFileName(remoteFilePath));
-            Write(command);
+            Write(string.Format("{0} {1}", CommandManager.GetCmd(CommandEnum.AcceptAndStoreDataAsFile), Path.GetFileName(remoteFilePath)));
 
             List<ServerReply> serverReplies = Read();
             if (serverReplies.Count == 0) throw new ChannelException(ChannelException.Type.NoReply);

@@ -144,23 +144,23 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.ListItems
                 // Bug 14457: FTP list view content doesn't appear sometimes, some lines in the content couldn't be parsed.
                 // There are cases the server replies a line starts with date and time instead of size and name. Shown as follows:
                 // 07/14/2011  04:37 AM               260 release_notes.txt
-                string folderOrSize = string.Empty;
+                string itemName = string.Empty;
                 string dateTime = string.Empty;
-                string nameOrType = string.Empty;
+                string sizeOrDir = string.Empty;
 
                 // A '/' in the first part means the line starts with the date, so the name and
                 // size are read from the other end.
                 if (values[0].Contains("/"))
                 {
-                    folderOrSize = values[3];
+                    itemName = values[3];
                     dateTime = string.Format("{0} {1}", values[0], values[1]);
-                    nameOrType = values[2];
+                    sizeOrDir = values[2];
                 }
                 else
                 {
-                    folderOrSize = values[0];
+                    itemName = values[0];
                     dateTime = string.Format("{0} {1}", values[2], values[3]);
-                    nameOrType = values[1];
+                    sizeOrDir = values[1];
                 }
 
                 // Date and time that match neither d/M/y HH:mm:ss nor the month-first M/d/yyyy h:mm tt
@@ -170,18 +170,18 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.ListItems
                     modified = DateTime.MinValue;
                 }
 
-                if (nameOrType == "<DIR>")
+                if (sizeOrDir == "<DIR>")
                 {
                     listItem = new ListItems.Directory();
-                    name = folderOrSize;
+                    name = itemName;
                 }
                 else
                 {
                     listItem = new ListItems.File();
-                    name = folderOrSize;
+                    name = itemName;
 
                     // A non-numeric size gives 0.
-                    if (!long.TryParse(nameOrType, out size))
+                    if (!long.TryParse(sizeOrDir, out size))
                         size = 0;
                 }
             }

@@ -141,7 +141,7 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Utilities.Checksum
             m_initialValue = (UInt16)initialValue;
             for (int i = 0; i < m_table.Length; ++i)
             {
-                ushort value = (ushort)0;
+                ushort value = 0;
                 // The byte goes in the high 8 bits, so it is processed high bit first.
                 ushort temp = (ushort)(i << 8);
                 for (int j = 0; j < 8; ++j)

@@ -50,9 +50,8 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Utilities.Checksum
         #region Class members
 
         /// <summary>
-        /// Holds the CRCMode ordinal, and ComputeChecksum switches on 0, 1 and 2, so the CRCMode
-        /// member order must not change. The parameterless constructor leaves no table, and
-        /// computing a CRC with it then fails.
+        /// Holds the CRCMode as an int, which ComputeChecksum switches on. The parameterless
+        /// constructor leaves no table, and computing a CRC with it then fails.
         /// </summary>
         private int m_CRCMode;
         private UInt16 m_polynomial;
@@ -171,7 +170,7 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Utilities.Checksum
             int i;
             switch (m_CRCMode)
             {
-                case 0:
+                case (int)CRCMode.CRC16:
                     crc = 0;
                     // length must not exceed bytes.Length. A length of 0 returns the start value:
                     // 0 for CRC16, 0xFFFF for the others.
@@ -183,8 +182,8 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Utilities.Checksum
                         crc = (ushort)((crc >> 8) ^ m_table[index]);
                     }
                     break;
-                case 1:
-                case 2:
+                case (int)CRCMode.CRC16_CCITT:
+                case (int)CRCMode.CRC16_IBM:
                     crc = m_initialValue;
                     for (i = 0; i < length; ++i)
                     {

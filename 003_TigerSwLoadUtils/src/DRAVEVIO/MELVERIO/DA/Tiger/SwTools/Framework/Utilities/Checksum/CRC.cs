@@ -208,15 +208,10 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Utilities.Checksum
         {
             try
             {
-                byte[] checksum = null;
-
-                UInt16 crcRaw = 0;
-                crcRaw = this.ComputeChecksum(bytes, length);
+                UInt16 crcRaw = this.ComputeChecksum(bytes, length);
 
                 // High byte first: 0x1234 becomes {0x12, 0x34}.
-                checksum = new byte[] { (byte)(crcRaw >> 8), (byte)(crcRaw & 0xff) };
-
-                return checksum;
+                return new byte[] { (byte)(crcRaw >> 8), (byte)(crcRaw & 0xff) };
             }
             catch (Exception exc)
             {

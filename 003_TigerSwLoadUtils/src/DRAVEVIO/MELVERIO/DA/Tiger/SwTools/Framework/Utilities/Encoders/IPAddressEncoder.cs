@@ -38,8 +38,7 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Utilities.Encoders
             // reverse addding checksum bytes as little endian is really the default memory layout but network is really in big-endian
             Array.Reverse(ipBytes);
             // convert to Int32
-            uint ipAs32 = BitConverter.ToUInt32(ipBytes, 0);
-            return ipAs32;
+            return BitConverter.ToUInt32(ipBytes, 0);
         }
 
         /// <summary>
@@ -54,8 +53,7 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Utilities.Encoders
             // reverse addding checksum bytes as little endian is really the default memory layout but network is really in big-endian
             Array.Reverse(ipBytes);
             // convert to string IPAddress
-            String strAddress = new IPAddress(ipBytes).ToString();
-            return strAddress;
+            return new IPAddress(ipBytes).ToString();
         }
 
         /// <summary>

@@ -44,7 +44,7 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Utilities.Lists
              );
             SetListSortDirection(direction);
         }
-        #region IComparer<BindingAddress<TKey>> Members
+        #region IComparer<T> Members
         
         /// <summary>
         /// Compares two generic fields based on the descriptor and the

@@ -96,8 +96,7 @@ namespace TigerSwLoadUtils.Forms
 				SortableBindingList<Event> messages = m_eventManager.GetEvents( EventType.Message );
 				foreach( Event message in messages )
 				{
-					Event messageToAdd = message;
-					events.Add( messageToAdd );
+					events.Add( message );
 				}
 			}
 
@@ -107,8 +106,7 @@ namespace TigerSwLoadUtils.Forms
 				SortableBindingList<Event> warnings = m_eventManager.GetEvents( EventType.Warning );
 				foreach( Event warning in warnings )
 				{
-					Event warningToAdd = warning;
-					events.Add( warningToAdd );
+					events.Add( warning );
 				}
 			}
 
@@ -118,8 +116,7 @@ namespace TigerSwLoadUtils.Forms
 				SortableBindingList<Event> errors = m_eventManager.GetEvents( EventType.Error );
 				foreach( Event error in errors )
 				{
-					Event errorToAdd = error;
-					events.Add( errorToAdd );
+					events.Add( error );
 				}
 			}
 

@@ -232,15 +232,15 @@ namespace TigerSwLoadUtils.Forms
                 dataGridView.Columns.Add(nameColumn);
 
                 // Init. IED value column. 
-                DataGridViewTextBoxColumn ledValueColumn = new DataGridViewTextBoxColumn();
-                ledValueColumn.HeaderText = "IED value";
-                ledValueColumn.Name = "IEDValue";
+                DataGridViewTextBoxColumn iedValueColumn = new DataGridViewTextBoxColumn();
+                iedValueColumn.HeaderText = "IED value";
+                iedValueColumn.Name = "IEDValue";
                 // CellFormatting finds this column by the "IEDValue" data property name.
-                ledValueColumn.DataPropertyName = "IEDValue";
-                ledValueColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
+                iedValueColumn.DataPropertyName = "IEDValue";
+                iedValueColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
 
                 // Add IED value column.
-                dataGridView.Columns.Add(ledValueColumn);
+                dataGridView.Columns.Add(iedValueColumn);
 
                 // The barcode column must be added straight after the IED value column.
                 // CellFormatting reads it at the IED index plus one, and treats more than two

@@ -23,59 +23,59 @@ namespace TigerSwLoadUtils.XML
             {
                 XmlDocument doc = new XmlDocument();
                 //Product object
-                XmlElement element1 = doc.CreateElement("ProductInfo");
-                XmlElement element2 = doc.CreateElement("Series");
-                element2.InnerText = productInfo.Series;
-                element1.AppendChild(element2);
-                XmlElement element3 = doc.CreateElement("Model");
-                element3.InnerText = productInfo.Model;
-                element1.AppendChild(element3);
-                XmlElement element4 = doc.CreateElement("MarketingArea");
-                element4.InnerText = productInfo.MarketingArea;
-                element1.AppendChild(element4);
-                XmlElement element5 = doc.CreateElement("SoftwareVersion");
-                element5.InnerText = productInfo.SoftwareVersion;
-                element1.AppendChild(element5);
-                XmlElement element6 = doc.CreateElement("Configuration");
-                element6.InnerText = productInfo.Configuration;
-                element1.AppendChild(element6);
+                XmlElement productInfoElement = doc.CreateElement("ProductInfo");
+                XmlElement seriesElement = doc.CreateElement("Series");
+                seriesElement.InnerText = productInfo.Series;
+                productInfoElement.AppendChild(seriesElement);
+                XmlElement modelElement = doc.CreateElement("Model");
+                modelElement.InnerText = productInfo.Model;
+                productInfoElement.AppendChild(modelElement);
+                XmlElement marketingAreaElement = doc.CreateElement("MarketingArea");
+                marketingAreaElement.InnerText = productInfo.MarketingArea;
+                productInfoElement.AppendChild(marketingAreaElement);
+                XmlElement softwareVersionElement = doc.CreateElement("SoftwareVersion");
+                softwareVersionElement.InnerText = productInfo.SoftwareVersion;
+                productInfoElement.AppendChild(softwareVersionElement);
+                XmlElement configurationElement = doc.CreateElement("Configuration");
+                configurationElement.InnerText = productInfo.Configuration;
+                productInfoElement.AppendChild(configurationElement);
 
-                XmlElement element7 = doc.CreateElement("OrderCode");
+                XmlElement orderCodeElement = doc.CreateElement("OrderCode");
                 // Left2DData and Right2DData are used without null checks. A missing one fails the
                 // whole export.
-                element7.InnerText = productInfo.Left2DData.Ordercode;
-                element1.AppendChild(element7);
-                XmlElement element8 = doc.CreateElement("SerialNumber");
-                element8.InnerText = productInfo.Right2DData.SerialNumber;
-                element1.AppendChild(element8);
-                XmlElement element9 = doc.CreateElement("HwRevision");
-                element9.InnerText = productInfo.HwRevision;
-                element1.AppendChild(element9);
-                XmlElement element11 = doc.CreateElement("MAC1");
-                element11.InnerText = productInfo.Left2DData.MAC1;
-                element1.AppendChild(element11);
-                XmlElement element12 = doc.CreateElement("MAC2");
-                element12.InnerText = productInfo.Left2DData.MAC2;
-                element1.AppendChild(element12);
-                XmlElement element13 = doc.CreateElement("ProductionDate");
+                orderCodeElement.InnerText = productInfo.Left2DData.Ordercode;
+                productInfoElement.AppendChild(orderCodeElement);
+                XmlElement serialNumberElement = doc.CreateElement("SerialNumber");
+                serialNumberElement.InnerText = productInfo.Right2DData.SerialNumber;
+                productInfoElement.AppendChild(serialNumberElement);
+                XmlElement hwRevisionElement = doc.CreateElement("HwRevision");
+                hwRevisionElement.InnerText = productInfo.HwRevision;
+                productInfoElement.AppendChild(hwRevisionElement);
+                XmlElement mac1Element = doc.CreateElement("MAC1");
+                mac1Element.InnerText = productInfo.Left2DData.MAC1;
+                productInfoElement.AppendChild(mac1Element);
+                XmlElement mac2Element = doc.CreateElement("MAC2");
+                mac2Element.InnerText = productInfo.Left2DData.MAC2;
+                productInfoElement.AppendChild(mac2Element);
+                XmlElement productionDateElement = doc.CreateElement("ProductionDate");
                 // Only the date part is kept, and the time of day is dropped.
-                element13.InnerText = productInfo.ProductionDate.ToString("yyyy-MM-dd");
-                element1.AppendChild(element13);
+                productionDateElement.InnerText = productInfo.ProductionDate.ToString("yyyy-MM-dd");
+                productInfoElement.AppendChild(productionDateElement);
 
                 // The list element is always written, even when the source list is null. Readers
                 // always find it, possibly empty. Modules, SoftwarePackages and ExtraTests behave
                 // the same way.
-                XmlElement element14 = doc.CreateElement("Pluscodes");
+                XmlElement pluscodeList = doc.CreateElement("Pluscodes");
                 if (productInfo.Left2DData.Pluscodes != null)
                 {
-                    foreach (String plus in productInfo.Left2DData.Pluscodes)
+                    foreach (String pluscode in productInfo.Left2DData.Pluscodes)
                     {
-                        XmlElement element15 = doc.CreateElement("Pluscode");
-                        element15.InnerText = plus;
-                        element14.AppendChild(element15);
+                        XmlElement pluscodeElement = doc.CreateElement("Pluscode");
+                        pluscodeElement.InnerText = pluscode;
+                        pluscodeList.AppendChild(pluscodeElement);
                     }
                 }
-                element1.AppendChild(element14);
+                productInfoElement.AppendChild(pluscodeList);
 
                 XmlElement moduleList = doc.CreateElement("Modules");
                 if (productInfo.Right2DData.Modules != null)
@@ -84,54 +84,54 @@ namespace TigerSwLoadUtils.XML
                     {
                         XmlElement moduleElement = doc.CreateElement("Module");
                         
-                        XmlElement moduleElement1 = doc.CreateElement("BOM");
+                        XmlElement bomElement = doc.CreateElement("BOM");
                         // The BOM is written without its revision, which is carried separately in
                         // MinimumRevision and CurrentRevision.
-                        moduleElement1.InnerText = module.BOMWithoutRevision;
-                        moduleElement.AppendChild(moduleElement1);
+                        bomElement.InnerText = module.BOMWithoutRevision;
+                        moduleElement.AppendChild(bomElement);
                         
-                        XmlElement moduleElement2 = doc.CreateElement("MinimumRevision");
-                        moduleElement2.InnerText = module.MinimumRevision.ToString();
-                        moduleElement.AppendChild(moduleElement2);
+                        XmlElement minimumRevisionElement = doc.CreateElement("MinimumRevision");
+                        minimumRevisionElement.InnerText = module.MinimumRevision.ToString();
+                        moduleElement.AppendChild(minimumRevisionElement);
                         
-                        XmlElement moduleElement3 = doc.CreateElement("CurrentRevision");
-                        moduleElement3.InnerText = module.CurrentRevision;
-                        moduleElement.AppendChild(moduleElement3);
+                        XmlElement currentRevisionElement = doc.CreateElement("CurrentRevision");
+                        currentRevisionElement.InnerText = module.CurrentRevision;
+                        moduleElement.AppendChild(currentRevisionElement);
 
-                        XmlElement moduleElement4 = doc.CreateElement("Connection");
-                        moduleElement4.InnerText = module.Connection;
-                        moduleElement.AppendChild(moduleElement4);
+                        XmlElement connectionElement = doc.CreateElement("Connection");
+                        connectionElement.InnerText = module.Connection;
+                        moduleElement.AppendChild(connectionElement);
                         
-                        XmlElement moduleElement5= doc.CreateElement("ID");
-                        moduleElement5.InnerText = module.ID;
-                        moduleElement.AppendChild(moduleElement5);
+                        XmlElement idElement= doc.CreateElement("ID");
+                        idElement.InnerText = module.ID;
+                        moduleElement.AppendChild(idElement);
                         
-                        XmlElement moduleElement6 = doc.CreateElement("InterfaceID");
-                        moduleElement6.InnerText = module.InterfaceID;
-                        moduleElement.AppendChild(moduleElement6);
+                        XmlElement interfaceIdElement = doc.CreateElement("InterfaceID");
+                        interfaceIdElement.InnerText = module.InterfaceID;
+                        moduleElement.AppendChild(interfaceIdElement);
                         
-                        XmlElement moduleElement7 = doc.CreateElement("Slot");
-                        moduleElement7.InnerText = module.Slot;
-                        moduleElement.AppendChild(moduleElement7);
+                        XmlElement slotElement = doc.CreateElement("Slot");
+                        slotElement.InnerText = module.Slot;
+                        moduleElement.AppendChild(slotElement);
 
-                        XmlElement moduleElement8 = doc.CreateElement("LN");
-                        moduleElement8.InnerText = module.LN;
-                        moduleElement.AppendChild(moduleElement8);
+                        XmlElement lnElement = doc.CreateElement("LN");
+                        lnElement.InnerText = module.LN;
+                        moduleElement.AppendChild(lnElement);
                         
-                        XmlElement moduleElement9 = doc.CreateElement("SerialNumber");
-                        moduleElement9.InnerText = module.SerialNumber;
-                        moduleElement.AppendChild(moduleElement9);
+                        XmlElement moduleSerialNumberElement = doc.CreateElement("SerialNumber");
+                        moduleSerialNumberElement.InnerText = module.SerialNumber;
+                        moduleElement.AppendChild(moduleSerialNumberElement);
 
-                        XmlElement moduleElement10 = doc.CreateElement("Description");
-                        moduleElement10.InnerText = module.Description;
-                        moduleElement.AppendChild(moduleElement10);
-                        XmlElement moduleElement11 = doc.CreateElement("Type");
-                        moduleElement11.InnerText = module.GetTypeText();
-                        moduleElement.AppendChild(moduleElement11);
+                        XmlElement descriptionElement = doc.CreateElement("Description");
+                        descriptionElement.InnerText = module.Description;
+                        moduleElement.AppendChild(descriptionElement);
+                        XmlElement typeElement = doc.CreateElement("Type");
+                        typeElement.InnerText = module.GetTypeText();
+                        moduleElement.AppendChild(typeElement);
                         moduleList.AppendChild(moduleElement);
                     }
                 }
-                element1.AppendChild(moduleList);
+                productInfoElement.AppendChild(moduleList);
 
                 XmlElement softwarePackageList = doc.CreateElement("SoftwarePackages");
                 if (productInfo.Right2DData.SoftwarePackages != null)
@@ -140,27 +140,27 @@ namespace TigerSwLoadUtils.XML
                     {
                         XmlElement softwarePackageElement = doc.CreateElement("SoftwarePackage");
 
-                        XmlElement softwarePackageElement1 = doc.CreateElement("BOM");
-                        softwarePackageElement1.InnerText = software.BOM;
-                        softwarePackageElement.AppendChild(softwarePackageElement1);
+                        XmlElement bomElement = doc.CreateElement("BOM");
+                        bomElement.InnerText = software.BOM;
+                        softwarePackageElement.AppendChild(bomElement);
 
-                        XmlElement softwarePackageElement2 = doc.CreateElement("Description");
-                        softwarePackageElement2.InnerText = software.Description;
-                        softwarePackageElement.AppendChild(softwarePackageElement2);
+                        XmlElement descriptionElement = doc.CreateElement("Description");
+                        descriptionElement.InnerText = software.Description;
+                        softwarePackageElement.AppendChild(descriptionElement);
 
                         // Priority is the only optional child. When it is null the element is left
                         // out, so readers must treat a missing Priority as none.
                         if (software.Priority != null)
                         {
-                            XmlElement softwarePackageElement3 = doc.CreateElement("Priority");
-                            softwarePackageElement3.InnerText = software.Priority.ToString();
-                            softwarePackageElement.AppendChild(softwarePackageElement3);
+                            XmlElement priorityElement = doc.CreateElement("Priority");
+                            priorityElement.InnerText = software.Priority.ToString();
+                            softwarePackageElement.AppendChild(priorityElement);
                         }
 
                         softwarePackageList.AppendChild(softwarePackageElement);
                     }
                 }
-                element1.AppendChild(softwarePackageList);
+                productInfoElement.AppendChild(softwarePackageList);
             
                 XmlElement extraTestList = doc.CreateElement("ExtraTests");
                 if (productInfo.Right2DData.ExtraTests != null)
@@ -174,10 +174,10 @@ namespace TigerSwLoadUtils.XML
                         extraTestList.AppendChild(extraTestElement);
                     }
                 }
-                element1.AppendChild(extraTestList);
+                productInfoElement.AppendChild(extraTestList);
                 // The root is attached only after every child is built. A failure partway through
                 // returns no partial document.
-                doc.AppendChild(element1);
+                doc.AppendChild(productInfoElement);
                 return doc;
             }
             catch (Exception ex)

@@ -71,7 +71,7 @@ namespace TigerSwLoadUtils.Objects.Barcode
 
                 bool readWholeString = false;
 
-                bool softwarePackageEncountered = false;
+                bool groupClosed = false;
 
                 string tempData = string.Empty;
 
@@ -127,7 +127,7 @@ namespace TigerSwLoadUtils.Objects.Barcode
 
                             // Tells the flush below that a group has just closed, so the
                             // group's state is left once its last token is stored.
-                            softwarePackageEncountered = true;
+                            groupClosed = true;
                             readWholeString = true;
 
                             break;
@@ -183,10 +183,10 @@ namespace TigerSwLoadUtils.Objects.Barcode
                             if (!string.IsNullOrEmpty(tempData))
                                 Modules.Add(new Module(ProductSeries,ModuleType.Untested, tempData));
 
-                            if (softwarePackageEncountered)
+                            if (groupClosed)
                             {
                                 startedReadingUntestedModule = false;
-                                softwarePackageEncountered = false;
+                                groupClosed = false;
                             }
 
                             tempData = string.Empty;
@@ -200,10 +200,10 @@ namespace TigerSwLoadUtils.Objects.Barcode
                             if (!string.IsNullOrEmpty(tempData))
                                 SoftwarePackageBOMs.Add(tempData);
 
-                            if(softwarePackageEncountered)
+                            if(groupClosed)
                             {
                                 startedReadingSwPackage = false;
-                                softwarePackageEncountered = false;
+                                groupClosed = false;
                             }
 
                             tempData = string.Empty;
@@ -217,10 +217,10 @@ namespace TigerSwLoadUtils.Objects.Barcode
                             if (!string.IsNullOrEmpty(tempData))
                                 ExtraTests.Add(new Module(ProductSeries,ModuleType.Extra, tempData));
 
-                            if (softwarePackageEncountered)
+                            if (groupClosed)
                             {
                                 startedReadingExtraTest = false;
-                                softwarePackageEncountered = false;
+                                groupClosed = false;
                             }
 
                             tempData = string.Empty;

@@ -75,10 +75,9 @@ namespace TigerSwLoadUtils.Rules.Helpers
                         }
                         toAdd.Add(mdrNew);
                     }
-                    foreach (var one in toAdd)
+                    foreach (var row in toAdd)
                     {
-                        mdrNew = one;
-                        mdtTempTable.Rows.Add(mdrNew);
+                        mdtTempTable.Rows.Add(row);
                     }
                 }
             }
@@ -167,8 +166,7 @@ namespace TigerSwLoadUtils.Rules.Helpers
                     List<OnePossibility> onePossibilites = new List<OnePossibility>();
                     foreach (String value in iw.Values)
                     {
-                        String newString = value;
-                        if (iw.CharNumbers.Length == newString.Length)
+                        if (iw.CharNumbers.Length == value.Length)
                         {
                             OnePossibility onePossibility = new OnePossibility();
                             for (Int32 i = 0; i < iw.CharNumbers.Length; i++)
@@ -176,7 +174,7 @@ namespace TigerSwLoadUtils.Rules.Helpers
                                 // Character numbers are 1-based, so character number 1 maps to
                                 // orderCode[0].
                                 Int32 index = iw.CharNumbers[i] - 1;
-                                onePossibility.Wrappers.Add(new IndexCharacterWrapper(index, newString[i]));
+                                onePossibility.Wrappers.Add(new IndexCharacterWrapper(index, value[i]));
                             }
                             onePossibilites.Add(onePossibility);
                         }
@@ -219,10 +217,9 @@ namespace TigerSwLoadUtils.Rules.Helpers
                         Boolean found = false;
                         foreach (String value in iw.Values)
                         {
-                            String newString = value;
                             if (index >= 0 && index < orderCode.Length)
                             {
-                                if (orderCode[index].ToString() == newString)
+                                if (orderCode[index].ToString() == value)
                                 {
                                     found = true;
                                     break;

@@ -73,19 +73,19 @@ namespace TigerSwLoadUtils.Network
         /// <returns>Network address.</returns>
         public static IPAddress GetNetworkAddress(IPAddress address, IPAddress subnetMask)
         {
-            byte[] ipAdressBytes = address.GetAddressBytes();
+            byte[] ipAddressBytes = address.GetAddressBytes();
             byte[] subnetMaskBytes = subnetMask.GetAddressBytes();
 
             // Mixing an IPv4 and an IPv6 address ends up here.
-            if (ipAdressBytes.Length != subnetMaskBytes.Length)
+            if (ipAddressBytes.Length != subnetMaskBytes.Length)
                 throw new ArgumentException("Lengths of IP address and subnet mask do not match.");
 
-            byte[] broadcastAddress = new byte[ipAdressBytes.Length];
-            for (int i = 0; i < broadcastAddress.Length; i++)
+            byte[] networkAddressBytes = new byte[ipAddressBytes.Length];
+            for (int i = 0; i < networkAddressBytes.Length; i++)
             {
-                broadcastAddress[i] = (byte)(ipAdressBytes[i] & (subnetMaskBytes[i]));
+                networkAddressBytes[i] = (byte)(ipAddressBytes[i] & (subnetMaskBytes[i]));
             }
-            return new IPAddress(broadcastAddress);
+            return new IPAddress(networkAddressBytes);
         }
 
         /// <summary>

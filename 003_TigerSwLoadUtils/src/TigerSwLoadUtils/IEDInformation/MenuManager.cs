@@ -143,7 +143,7 @@ namespace TigerSwLoadUtils.IEDInformation
 		/// Adds additional xml node info from definitions if not found.
 		/// </summary>
 		/// <param name="xmlNode">XmlNode to update</param>
-		void AddAdditionInfoFromDefinitions( XmlNode xmlNode )
+		void AddAdditionalInfoFromDefinitions( XmlNode xmlNode )
 		{
 			// Add product series
 			string productSeries = GetProductSeries();
@@ -371,7 +371,7 @@ namespace TigerSwLoadUtils.IEDInformation
 					// Add product/pos info into hw module xml node
 					if( node.Attributes[ "AddAdditionalInfoFromDefinitions" ] != null && node.Attributes[ "AddAdditionalInfoFromDefinitions" ].Value == "True" )
 					{
-						AddAdditionInfoFromDefinitions( node );
+						AddAdditionalInfoFromDefinitions( node );
 					}
 				}
 			}

@@ -340,8 +340,7 @@ namespace TigerSwLoadUtils.IEDInformation
 		public XmlNodeList GetNodesForMMSRead()
 		{
 			XmlNode root = Document.DocumentElement;
-			XmlNodeList result = root.SelectNodes( ".//*[@Address]" );
-			return result;
+			return root.SelectNodes( ".//*[@Address]" );
 		}
 
 		/// <summary>
@@ -351,8 +350,7 @@ namespace TigerSwLoadUtils.IEDInformation
 		public XmlNodeList GetNodesForVerifier()
 		{
 			XmlNode root = Document.DocumentElement;
-			XmlNodeList result = root.SelectNodes( ".//*[@BarcodeValue]" );
-			return result;
+			return root.SelectNodes( ".//*[@BarcodeValue]" );
 		}
 
 		// Updates hw module nodes: resolves Found state, and adds missing information if needed.
